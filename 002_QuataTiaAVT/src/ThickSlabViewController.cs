@@ -1,0 +1,520 @@
+using System;
+using System.Windows.Forms;
+using QuataTia.AVT;
+
+namespace QuataTia.AVT
+{
+    public class ThickSlabViewController : ViewController
+    {
+        private ViewControl m_pAcquisitionViewCtrl;
+        private ViewControl m_pObliqueViewCtrl;
+        private ViewControl m_pThickSlabViewCtrl;
+
+        #region public events
+
+        public delegate void ThicknessEventHandler();
+        public event ThicknessEventHandler ThicknessChangedEvent;
+        
+        public delegate void WindowLevelEventHandler();
+        public event WindowLevelEventHandler WindowLevelChangedEvent;
+        
+        public delegate void SlabRenderModeEventHandler();
+        public event SlabRenderModeEventHandler SlabRenderModeChangedEvent;
+
+        public delegate void SlabSeriesProgressEventHandler(float fProgress);
+        public event SlabSeriesProgressEventHandler SlabSeriesProgressChangedEvent;
+        
+        public delegate void CinematicEventHandler(bool bIsPlaying, float fFramesPerSec);
+        public event CinematicEventHandler CinematicChangedEvent;
+        
+        #endregion
+
+        #region Get Slab Series Methods
+
+        public ImageSeries3D GetSlabSeries(float fSlabThickness)
+        {
+            return GetSlabSeries(fSlabThickness, fSlabThickness);
+        }
+        
+        public ImageSeries2D[] GetSlabSeries2D(float fSlabThickness)
+        {
+            return GetSlabSeries2D(fSlabThickness, fSlabThickness);
+        }
+
+        #endregion
+
+        #region ThickSlabModule specific tools
+
+        public ThickSlabToolState InteractionMode
+        {
+            set
+            {
+                switch (value)
+                {
+                    case ThickSlabToolState.ThickSlab:
+                        PopToolState((int)ThickSlabToolType.Annotation);
+
+                        PushToolState((int)ThickSlabToolType.WindowLevel);
+                        PushToolState((int)ThickSlabToolType.ThickSlab);
+                        break;
+
+                    case ThickSlabToolState.Annotation:
+                        PopToolState((int)ThickSlabToolType.ThickSlab);
+                        PopToolState((int)ThickSlabToolType.WindowLevel);
+
+                        PushToolState((int)ThickSlabToolType.Annotation);
+                        break;
+                }
+            }
+        }
+        
+        public enum ThickSlabToolState
+        {
+            ThickSlab,
+            Annotation,
+            WindowLevel
+        }
+
+        public enum ThickSlabToolType
+        {
+            ThickSlab = 0,
+            Annotation = 1,
+            WindowLevel = 3
+        }
+        
+        
+        #endregion
+
+        #region view controls
+        
+        public ViewControl AcquisitionView
+        {
+            set
+            {
+                m_pAcquisitionViewCtrl = value;
+            }
+            get
+            {
+                return m_pAcquisitionViewCtrl;
+            }
+        }
+
+        public ViewControl ObliqueView
+        {
+            set
+            {
+                m_pObliqueViewCtrl = value;
+            }
+            get
+            {
+                return m_pObliqueViewCtrl;
+            }
+        }
+
+        public ViewControl ThickSlabView
+        {
+            set
+            {
+                m_pThickSlabViewCtrl = value;
+            }
+            get
+            {
+                return m_pThickSlabViewCtrl;
+            }
+        }
+        
+        #endregion
+
+        #region Cinematic Properties
+
+        public float CinematicFPS
+        {
+            set
+            {
+                unsafe
+                {
+                    Module1.hz(m_pCoreController, value);
+                }
+            }
+            get
+            {
+                unsafe
+                {
+                    return Module1.ia(m_pCoreController);
+                }
+            }
+        }
+
+        public bool CinematicMode
+        {
+            set
+            {
+                unsafe
+                {
+                    Module1.ii(m_pCoreController, value);
+                }
+            }
+            get
+            {
+                unsafe
+                {
+                    return Module1.ij(m_pCoreController);
+                }
+            }
+        }
+
+        public CinematicSize CinematicControlSize
+		{
+            set
+            {
+                unsafe
+                {
+                    Module1.ib(m_pCoreController, (CinematicConstants.CinematicControl.CinematicSize)value);
+                }
+            }
+            get
+            {
+                unsafe
+                {
+                    return (CinematicSize)Module1.ic(m_pCoreController);
+                }
+            }
+        }
+
+        public enum CinematicSize
+        {
+            Small,
+            Medium,
+            Large
+        }
+
+        public bool CinematicVisible
+        {
+            set
+            {
+                unsafe
+                {
+                    Module1.jb(m_pCoreController, value);
+                }
+            }
+            get
+            {
+                unsafe
+                {
+                    return Module1.hu(m_pCoreController);
+                }
+            }
+        }
+
+        public bool SlabThicknessVisible
+        {
+            set
+            {
+                unsafe
+                {
+                    Module1.jc(m_pCoreController, value);
+                }
+
+            }
+            get
+            {
+                unsafe
+                {
+                    return Module1.hv(m_pCoreController);
+                }
+            }
+        }
+
+        public void SetCinematicPosition(float fXPos, float fYPos, CinematicSnapTo eSnapTo)
+        {
+            unsafe
+            {
+                Module1.id(m_pCoreController, fXPos, fYPos, (CinematicConstants.CinematicControl.CinematicSnapTo)eSnapTo);
+            }
+        }
+
+        public enum CinematicSnapTo
+        {
+            BottomLeft,
+            TopLeft,
+            BottomRight,
+            TopRight,
+            Floating
+        }
+
+        #endregion
+
+        #region Common Properties
+
+        public float SlabThickness
+        {
+            set
+            {
+                unsafe
+                {
+                    Module1.il(m_pCoreController, value);
+                }
+            }
+            get
+            {
+                unsafe
+                {
+                    return Module1.ik(m_pCoreController);
+                }
+            }
+        }
+
+        public float SlabDefaultThickness
+        {
+            set
+            {
+                unsafe
+                {
+                    Module1.io(m_pCoreController, value);
+                }
+            }
+            get
+            {
+                unsafe
+                {
+                    return Module1.im(m_pCoreController);
+                }
+            }
+        }
+
+        public float WindowWidth
+        {
+            set
+            {
+                unsafe
+                {
+                    Module1.iv(m_pCoreController, value);
+                }
+            }
+            get
+            {
+                unsafe
+                {
+                    return Module1.ix(m_pCoreController);
+                }
+            }
+        }
+
+        public float WindowCenter
+        {
+            set
+            {
+                unsafe
+                {
+                    Module1.iw(m_pCoreController, value);
+                }
+            }
+            get
+            {
+                unsafe
+                {
+                    return Module1.iy(m_pCoreController);
+                }
+            }
+        }
+
+        public bool AcquisitionMetaDataVisible
+        {
+            set
+            {
+                SetMetaDataVisible(value, (int)ViewType.vtAcquisition);
+            }
+            get
+            {
+                return GetMetaDataVisible((int)ViewType.vtAcquisition);
+            }
+        }
+
+        public SlabRenderMode RenderMode
+        {
+            set
+            {
+                unsafe
+                {
+                    Module1.ja(m_pCoreController, (RenderingConstants.SlabRenderMode.SlabRenderMode)value);
+                }
+            }
+            get
+            {
+                unsafe
+                {
+                    return (SlabRenderMode)Module1.iz(m_pCoreController);
+                }
+            }
+        }
+
+        public bool ObliqueMetaDataVisible
+        {
+            set
+            {
+                SetMetaDataVisible(value, (int)ViewType.vtOblique);
+            }
+            get
+            {
+                return GetMetaDataVisible((int)ViewType.vtOblique);
+            }
+        }
+
+        public bool SlabMetaDataVisible
+        {
+            set
+            {
+                SetMetaDataVisible(value, (int)ViewType.vtSlabbing);
+            }
+            get
+            {
+                return GetMetaDataVisible((int)ViewType.vtSlabbing);
+            }
+        }
+
+        public float FullQuality
+        {
+            set
+            {
+                unsafe
+                {
+                    Module1.jd(m_pCoreController, value);
+                }
+            }
+            get
+            {
+                unsafe
+                {
+                    return Module1.je(m_pCoreController);
+                }
+            }
+        }
+
+        public float InteractiveQuality
+        {
+            set
+            {
+                unsafe
+                {
+                    Module1.jf(m_pCoreController, value);
+                }
+            }
+            get
+            {
+                unsafe
+                {
+                    return Module1.jg(m_pCoreController);
+                }
+            }
+        }
+
+        public void SetMetadataDisplayItem(String strKey, DisplayQuadrant eQuadrant, String strFormat, ViewType viewType)
+        {
+            SetMetadataDisplayItem(strKey, eQuadrant, strFormat, (int)viewType);
+        }
+        
+        public void SetMetadataTextFont(TextFont textFont, ViewType viewType)
+        {
+            SetMetadataTextFont(textFont, (int)viewType);
+        }
+        
+        public void SetMetaDataTextVerticalSpacing(float fCharHeight, ViewType viewType)
+        {
+            SetMetaDataTextVerticalSpacing(fCharHeight, (int)viewType);
+        }
+        
+        public void SetMetaDataTextColor(float fRed, float fGreen, float fBlue, float fAlpha, ViewType viewType)
+        {
+            SetMetaDataTextColor(fRed, fGreen, fBlue, fAlpha, (int)viewType);
+        }
+        
+        public void ClearMetaDataDisplayItems(ViewType viewType)
+        {
+            ClearMetaDataDisplayItems((int)viewType);
+        }
+
+        public enum ViewType
+        {
+            vtAcquisition,
+            vtOblique,
+            vtSlabbing
+        }
+        
+        #endregion
+
+        public ThickSlabViewController()
+            : base()
+        {
+            
+
+            m_pAcquisitionViewCtrl = null;
+            m_pObliqueViewCtrl = null;
+            m_pThickSlabViewCtrl= null;
+            
+            this.m_pCoreController = 0;	// first assignment necessary for proper Dispose 
+                            
+        }
+        
+        private void OnThicknessChanged()
+        {
+            ThicknessEventHandler handler = ThicknessChangedEvent;
+            if (handler != null)
+                handler();
+        }
+
+        private void OnWindowLevelChanged(float fWindowWidth, float fWindowCenter)
+        {
+            WindowLevelEventHandler handler = WindowLevelChangedEvent;
+            if (handler != null)
+                handler();
+        }
+        
+        private void OnSlabRenderModeChanged()
+        {
+            SlabRenderModeEventHandler handler = SlabRenderModeChangedEvent;
+            if (handler != null)
+                handler();
+        }
+
+        private void OnSlabSeriesProgressChanged(float fProgress)
+        {
+            SlabSeriesProgressEventHandler handler = SlabSeriesProgressChangedEvent;
+            if (handler != null)
+                handler(fProgress);
+        }
+        
+        private void OnCinematicChanged(bool bIsPlaying, float fFramesPerSec)
+        {
+            CinematicEventHandler handler = CinematicChangedEvent;
+            if (handler != null)
+                handler(bIsPlaying, fFramesPerSec);
+        }
+
+        public enum SlabRenderMode
+        {
+            Maximum,
+            Minimum,
+            Mean
+        }
+        
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                try
+                {
+                    
+                }
+                finally
+                {
+                    base.Dispose(true);
+                }
+            }
+            else
+            {
+                base.Dispose(false);
+            }
+        }
+       
+    }
+}

@@ -1,0 +1,9 @@
+namespace QuataTia.AVT
+{
+    public enum ControllerType : int
+    {
+        Single2D = 0,
+        Ortho2D = 1,
+        ThickSlab = 2
+    }
+}

@@ -1,0 +1,8 @@
+namespace QuataTia.AVT
+{
+    public enum UnitOfMeasure : int
+    {
+        Millimeter = 1, 
+	    Pixel
+    }
+}

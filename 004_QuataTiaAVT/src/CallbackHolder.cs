@@ -1,0 +1,9 @@
+using System;
+
+namespace QuataTia.AVT
+{
+	public class CallbackHolder
+	{
+		public delegate void Delegate();
+	}
+}

@@ -1,0 +1,232 @@
+/*
+ * Lets managed code read and edit a native report held in m_this. Strings cross the boundary as
+ * ANSI buffers that are allocated, passed and freed around each call. Captures come back as native
+ * records and become ReportImageCapture objects holding a 24-bit Bitmap, a name, a slice index and
+ * a capture index. The summary image is chosen by capture series and index, and each reset
+ * forwards to one native call.
+ */
+using System;
+using System.Runtime.InteropServices;
+using System.Drawing;
+using System.Drawing.Imaging;
+
+namespace QuataTia.AVT
+{
+    public class ReportManager : IDisposable
+    {
+        public delegate void ReportChangedEventHandler(object sender, ReportEventArgs e);
+        public event ReportChangedEventHandler ReportChangedEvent;
+        private void Dealloc()
+        {
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool SaveReportSummaryAsPDF(string strFileName)
+        {
+            bool bRet;
+            unsafe
+            {
+                // The path is copied into a fresh ANSI buffer in the system code page, and
+                // characters it cannot hold are replaced. The buffer is freed as soon as the
+                // native call returns, so it is valid only during that call.
+                IntPtr pPath = Marshal.StringToHGlobalAnsi(strFileName);
+                bRet = NativeMethods.ReportSavePDF(m_this, (sbyte*)pPath.ToPointer());
+                Marshal.FreeHGlobal(pPath);
+            }
+            return bRet;
+        }
+        public int AutoCaptureCount
+        {
+            get
+            { unsafe { return NativeMethods.ReportGetAutoCaptureCount(m_this); } }
+        }
+        public ReportImageCapture GetAutoCaptureImage(int nIndex)
+        {
+            ReportImageCapture capture = null;
+            unsafe
+            {
+                // Returns null when the native side has no capture at this index; otherwise each
+                // call builds a new capture object.
+                QuataTia.ReportImageCapture* pCapture = NativeMethods.ReportGetAutoCaptureByIndex(m_this, nIndex);
+                if (pCapture != null)
+                {
+                    // GDI+ starts each 24-bit row on a 4-byte boundary, so the stride is the row's
+                    // byte length rounded up to a multiple of 4. Width 101 gives 303 bytes, 303 %
+                    // 4 = 3, a pad of 1 and a stride of 304; width 100 gives 300 with no pad.
+                    int nWidth = pCapture->nWidth * 3;
+                    int nPad = nWidth % 4;
+                    int nPad0 = 0;
+                    if (nPad != 0)
+                        nPad0 = (4 - nPad);
+                    int nStride = nWidth + nPad0;
+                    capture = new ReportImageCapture();
+                    capture.Image = new Bitmap(pCapture->nWidth, pCapture->nHeight, nStride, PixelFormat.Format24bppRgb, new IntPtr(pCapture->buffer));
+                    // Rotating 180 degrees and then flipping horizontally amounts to a vertical
+                    // flip. The rows come out in reverse order, and each row keeps its
+                    // left-to-right order.
+                    capture.Image.RotateFlip(RotateFlipType.Rotate180FlipX);
+                    // The name is read as a null-terminated byte string from the capture's
+                    // description.
+                    capture.Name = new string(NativeMethods.ReportCaptureGetImageName(&pCapture->m_Description));
+                    capture.SliceIndex = pCapture->sliceIndex;
+                    capture.CaptureIndex = pCapture->captureIndex;
+                    capture.Series = ImageCaptureType.AutoCapture;
+                }
+            }
+            return capture;
+        }
+        public int ManualCaptureCount
+        {
+            get
+            { unsafe { return NativeMethods.ReportGetManualCaptureCount(m_this); } }
+        }
+        public ReportImageCapture GetManualCaptureImage(int nIndex)
+        {
+            ReportImageCapture capture = null;
+            unsafe
+            {
+                QuataTia.ReportImageCapture* pCapture = NativeMethods.ReportGetManualCaptureByIndex(m_this, nIndex);
+                if (pCapture != null)
+                {
+                    // Uses the same stride and flip as automatic captures; only the native lookup
+                    // and the ManualCapture series tag differ.
+                    int nWidth = pCapture->nWidth * 3;
+                    int nPad = nWidth % 4;
+                    int nPad0 = 0;
+                    if (nPad != 0)
+                        nPad0 = (4 - nPad);
+                    int nStride = nWidth + nPad0;
+                    capture = new ReportImageCapture();
+                    capture.Image = new Bitmap(pCapture->nWidth, pCapture->nHeight, nStride, PixelFormat.Format24bppRgb, new IntPtr(pCapture->buffer));
+                    capture.Image.RotateFlip(RotateFlipType.Rotate180FlipX);
+                    capture.Name = new string(NativeMethods.ReportCaptureGetImageName(&pCapture->m_Description));
+                    capture.SliceIndex = pCapture->sliceIndex;
+                    capture.CaptureIndex = pCapture->captureIndex;
+                    capture.Series = ImageCaptureType.ManualCapture;
+                }
+            }
+            return capture;
+        }
+        public void CaptureCurrentSlice()
+        {
+            unsafe { NativeMethods.ReportCaptureCurrentSlice(m_this); }
+        }
+        public void ResetDescriptionText()
+        {
+            unsafe { NativeMethods.ReportResetDescriptionText(m_this); }
+        }
+        public string DescriptionText
+        {
+            get
+            {
+                unsafe
+                {
+                    // A null native pointer gives a null string, not an empty one.
+                    IntPtr pStr = new IntPtr(NativeMethods.ReportGetDescriptionText(m_this));
+                    string strRet = Marshal.PtrToStringAnsi(pStr);
+                    return strRet;
+                }
+            }
+            set
+            {
+                unsafe
+                {
+                    // The value goes into a temporary ANSI buffer that is freed right after the
+                    // native call, and a null value passes a zero pointer.
+                    IntPtr pStr = Marshal.StringToHGlobalAnsi(value);
+                    NativeMethods.ReportSetDescriptionText(m_this, (sbyte*)pStr.ToPointer());
+                    Marshal.FreeHGlobal(pStr);
+                }
+            }
+        }
+        public string NoteText
+        {
+            get
+            {
+                unsafe
+                {
+                    // Read the same way as DescriptionText, so a null pointer gives null.
+                    IntPtr pStr = new IntPtr(NativeMethods.ReportGetNoteText(m_this));
+                    string strRet = Marshal.PtrToStringAnsi(pStr);
+                    return strRet;
+                }
+            }
+            set
+            {
+                unsafe
+                {
+                    // Uses the same buffer handling as the DescriptionText setter.
+                    IntPtr pStr = Marshal.StringToHGlobalAnsi(value);
+                    NativeMethods.ReportSetNoteText(m_this, (sbyte*)pStr.ToPointer());
+                    Marshal.FreeHGlobal(pStr);
+                }
+            }
+        }
+        public void ResetInfoBlockTags()
+        {
+            unsafe { NativeMethods.ReportResetInfoBlockTags(m_this); }
+        }
+        public int MaxInfoBlockTags
+        {
+            // Fixed at 8 on the managed side and not read from the native report.
+            get { return 8; }
+        }
+        public void ResetRiskCategories()
+        {
+            unsafe { NativeMethods.ReportResetRiskCategories(m_this); }
+        }
+        public int MaxRiskCategories
+        {
+            // Fixed at 12 here, and likewise not asked of the native side.
+            get { return 12; }
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool SetReportSummaryImage(ImageCaptureType eType, int nIndex)
+        {
+            unsafe
+            {
+                QuataTia.ReportManager.ImageCaptureType eSummaryType;
+                // Only the two known series map to native values. Any other enum value, such as a
+                // cast integer, returns false without a native call.
+                switch (eType)
+                {
+                    case ImageCaptureType.AutoCapture:
+                        eSummaryType = QuataTia.ReportManager.ImageCaptureType.eAutoCapture;
+                        break;
+                    case ImageCaptureType.ManualCapture:
+                        eSummaryType = QuataTia.ReportManager.ImageCaptureType.eManualCapture;
+                        break;
+                    default:
+                        return false;
+                }
+                return NativeMethods.ReportSetSummaryImage(m_this, eSummaryType, nIndex);
+            }
+        }
+        public void ResetSummaryImage()
+        {
+            unsafe { NativeMethods.ReportResetSummaryImage(m_this); }
+        }
+        public void CheckForChanges()
+        {
+            // Only forwards to the native check; this method does not raise ReportChangedEvent
+            // itself.
+            unsafe { NativeMethods.ReportCheckForChanges(m_this); }
+        }
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]
+			bool bDisposing)
+        {
+            // Dispose(true) runs Dealloc, and a call with false does nothing.
+            if (bDisposing)
+                Dealloc();
+        }
+        public void Dispose()
+        {
+            unsafe
+            {
+                Dispose(true);
+                GC.SuppressFinalize(this);
+            }
+        }
+
+        private unsafe QuataTia.ReportManager* m_this;
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace QuataTia.AVT
+{
+	public class WindowLevelHandlers
+	{
+		public delegate void Delegate(float fWindowWidth, float fWindowCenter);
+	}
+}
