@@ -161,11 +161,11 @@ namespace QuataTia.AVT.ClinicalReview
                 // mode; any other type leaves both buttons as they were.
                 switch ( activePreset.Type )
                 {
-                    case PresetType.Color :
+                    case PresetType.ColorPreset :
                         toolStripButtonColorMode.Checked = true;
                         toolStripButtonMIPMode.Checked = false;
                         break;
-                    case PresetType.Multi :
+                    case PresetType.MipPreset :
                         toolStripButtonColorMode.Checked = false;
                         toolStripButtonMIPMode.Checked = true;                        
                         break;
@@ -338,12 +338,12 @@ namespace QuataTia.AVT.ClinicalReview
         {
             if (this.tbrMeasure.Checked == true)
             {
-                m_Single3DViewController.InteractionMode = Single3DToolState.ANNOTATE;
-                m_Single3DViewController.SetAnnotationType(AnnotationType.ANNOT_MEASUREMENT_3D);
+                m_Single3DViewController.InteractionMode = Single3DToolState.MeasurementState;
+                m_Single3DViewController.SetAnnotationType(AnnotationType.Line3D);
             }
             else
             {
-                m_Single3DViewController.InteractionMode = Single3DToolState.NAVIGATE;
+                m_Single3DViewController.InteractionMode = Single3DToolState.NavigationState;
             }
         }
 

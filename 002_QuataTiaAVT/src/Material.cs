@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 
 namespace QuataTia.AVT
 {
@@ -18,6 +19,20 @@ namespace QuataTia.AVT
         #endregion
 
         #region public properties
+
+        public string Name
+        {
+            get
+            {
+                return new string(Module1.GetMaterialName(m_pMaterial));
+            }
+            set
+            {
+                IntPtr pName = Marshal.StringToHGlobalAnsi(value);
+                Module1.SetMaterialName(m_pMaterial, (sbyte*)pName);
+                Marshal.FreeHGlobal(pName);
+            }
+        }
 
         public bool Visible
         {

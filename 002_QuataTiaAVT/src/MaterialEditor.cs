@@ -9,6 +9,14 @@ namespace QuataTia.AVT
         public delegate
         void RefreshHistogramHandler();
         public event RefreshHistogramHandler RefreshHistogramEvent;
+
+        public MaterialEditor()
+        {
+            InitializeComponent();
+
+            // the interpolator types in their enum order
+            comboBoxInterpType.Items.AddRange(Enum.GetNames(typeof(NodeInterpolatorType)));
+        }
         
         //---------------------------------------------------------------
         // Public Methods. Can be accessed by this and other objects.
@@ -73,6 +81,44 @@ namespace QuataTia.AVT
 
             UpdateDialog();
             Signal(true);
+        }
+
+        public void UpdateDialog() // UpdateDialog
+        {
+            // only a color preset has materials and lighting
+            if (m_pPreset != null && m_pPreset.Type == PresetType.ColorPreset)
+            {
+                checkBoxEdgeEnhancement.Checked = m_pPreset.EdgeEnhancement;
+                groupBoxLighting.Enabled = true;
+                OnColorPresetChanged(0);
+            }
+        }
+
+        public void OnColorPresetChanged(uint nFlags) // OnColorPresetChanged
+        {
+            // follow the preset's current material
+            if (m_pMaterial != null)
+            {
+                m_pMaterial.MaterialChangedEvent -= new Material.MaterialChangedEventHandler(OnMaterialChanged);
+            }
+
+            m_pNode = null;
+            groupBoxNode.Enabled = false;
+
+            Material pMaterial = m_pPreset.GetMaterial(m_pPreset.GetCurrentMaterialIndex());
+            m_pMaterial = pMaterial;
+
+            if (pMaterial != null)
+            {
+                groupBoxMaterial.Enabled = true;
+                pMaterial.MaterialChangedEvent += new Material.MaterialChangedEventHandler(OnMaterialChanged);
+                OnMaterialChanged(0);
+            }
+            else
+            {
+                textBoxName.Text = "";
+                groupBoxMaterial.Enabled = false;
+            }
         }
 
         public void OnMipPresetChanged(uint nFlags) // OnMipPresetChanged

@@ -32,6 +32,12 @@ namespace QuataTia.AVT
 
         public System.Drawing.Color Color
         {
+            get
+            {
+                float fRed, fGreen, fBlue, fAlpha;
+                Module1.GetColor(m_pNode, &fRed, &fGreen, &fBlue, &fAlpha);
+                return System.Drawing.Color.FromArgb((int)Math.Round(fAlpha * 255d), (int)Math.Round(fRed * 255d), (int)Math.Round(fGreen * 255d), (int)Math.Round(fBlue * 255d));
+            }
             set
             {
                 Module1.SetColor(m_pNode, (float)(value.R / 255d), (float)(value.G / 255d), (float)(value.B / 255d), (float)(value.A / 255d));

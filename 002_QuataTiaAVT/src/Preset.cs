@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 
 namespace QuataTia.AVT
 {
@@ -24,6 +25,30 @@ namespace QuataTia.AVT
             get
             {
                 return (PresetType)Module1.GetPresetType(m_pPreset);
+            }
+        }
+
+        public string Name
+        {
+            get
+            {
+                return new string(Module1.GetPresetName(m_pPreset));
+            }
+
+            set
+            {
+                IntPtr pName = Marshal.StringToHGlobalAnsi(value);
+                Module1.SetPresetName(m_pPreset, (sbyte*)pName);
+                Marshal.FreeHGlobal(pName);
+            }
+        }
+
+        // the file the preset was loaded from or last saved to, "" if none
+        public string FilePath
+        {
+            get
+            {
+                return new string(Module1.GetPresetFilePath(m_pPreset));
             }
         }
 

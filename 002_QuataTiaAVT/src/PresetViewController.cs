@@ -1,4 +1,6 @@
+using System;
 using System.Drawing;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 namespace QuataTia.AVT
@@ -36,6 +38,34 @@ namespace QuataTia.AVT
 
         #endregion
 
+        #region initialization
+
+        public override void Initialize(Component pFramework)
+        {
+            // The component initializes every controller it holds each time; create once.
+            if (m_pCoreController != null)
+            {
+                return;
+            }
+
+            m_pHistogramViewCtrl = new ViewControl();
+            m_pCoreController = (QuataTia.ViewController*)QuataTia.PresetViewController.Create(pFramework.GetFramework());
+            QuataTia.ViewController.AttachView(m_pCoreController, m_pHistogramViewCtrl.GetView(), 0);
+            QuataTia.PresetViewController* pController = (QuataTia.PresetViewController*)m_pCoreController;
+            Module1.SetPresetsChangedCallback(pController, Callback(new FlagsCallback.Delegate(OnPresetsChanged)));
+            Module1.SetPresetChangedCallback(pController, Callback(new VoidCallback.Delegate(OnPresetChanged)));
+            Module1.SetWindowLevelCallback(m_pCoreController, Callback(new WindowLevelCallback.Delegate(OnWindowLevelChanged)));
+            Module1.SetRefreshHistogramCallback(pController, Callback(new VoidCallback.Delegate(OnRefreshHistogram)));
+            Module1.SetColorDialogCallback(pController, Callback(new ColorCallback.Delegate(LaunchNativeColorDialog)));
+
+            // the editor follows the presets and asks for a histogram refresh after each change
+            m_pMaterialEditor = new MaterialEditor();
+            m_pMaterialEditor.SetPresetViewControllerParent(this);
+            m_pMaterialEditor.RefreshHistogramEvent += new MaterialEditor.RefreshHistogramHandler(OnRefreshHistogram);
+        }
+
+        #endregion
+
         #region public properties
 
         public ViewControl HistogramView
@@ -60,6 +90,66 @@ namespace QuataTia.AVT
             {
                 Module1.LoadPresets((QuataTia.PresetViewController*)m_pCoreController);
             }
+        }
+
+        public string GetPresetName(uint nIndex)
+        {
+            string strName = "";
+            if (m_pCoreController != null)
+            {
+                strName = new string(Module1.GetPresetName((QuataTia.PresetViewController*)m_pCoreController, nIndex));
+            }
+
+            return strName;
+        }
+
+        public void SetPresetDirectory(string strDirectory)
+        {
+            if (m_pCoreController != null)
+            {
+                IntPtr pDirectory = Marshal.StringToHGlobalAnsi(strDirectory);
+                Module1.SetPresetDirectory((QuataTia.PresetViewController*)m_pCoreController, (sbyte*)pDirectory);
+                Marshal.FreeHGlobal(pDirectory);
+            }
+        }
+
+        public string GetPresetDirectory()
+        {
+            string strDirectory = "";
+            if (m_pCoreController != null)
+            {
+                strDirectory = new string(Module1.GetPresetDirectory((QuataTia.PresetViewController*)m_pCoreController));
+            }
+
+            return strDirectory;
+        }
+
+        // writes the active preset to the file, which becomes its file path
+        public bool SaveCurrentPresetToFile(string strFileName)
+        {
+            bool bSaved = false;
+            if (m_pCoreController != null)
+            {
+                IntPtr pFileName = Marshal.StringToHGlobalAnsi(strFileName);
+                bSaved = Module1.SaveCurrentPresetToFile((QuataTia.PresetViewController*)m_pCoreController, (sbyte*)pFileName);
+                Marshal.FreeHGlobal(pFileName);
+            }
+
+            return bSaved;
+        }
+
+        // adds the preset of the file to the presets
+        public bool LoadPresetFile(string strFileName)
+        {
+            bool bLoaded = false;
+            if (m_pCoreController != null)
+            {
+                IntPtr pFileName = Marshal.StringToHGlobalAnsi(strFileName);
+                bLoaded = Module1.LoadPresetFile((QuataTia.PresetViewController*)m_pCoreController, (sbyte*)pFileName);
+                Marshal.FreeHGlobal(pFileName);
+            }
+
+            return bLoaded;
         }
 
         public uint GetPresetCount()

@@ -25,6 +25,25 @@ namespace QuataTia.AVT
 
         #endregion
 
+        #region initialization
+
+        public override void Initialize(Component pFramework)
+        {
+            // The component initializes every controller it holds each time; create once.
+            if (m_pCoreController != null)
+            {
+                return;
+            }
+
+            m_pSingle2dViewCtrl = new ViewControl();
+            m_pCoreController = (QuataTia.ViewController*)QuataTia.Single2DViewController.Create(pFramework.GetFramework());
+            QuataTia.ViewController.AttachView(m_pCoreController, m_pSingle2dViewCtrl.GetView(), 0);
+            Module1.SetWindowLevelCallback(m_pCoreController, Callback(new WindowLevelCallback.Delegate(OnWindowLevelChanged)));
+            RegisterAnnotationCallbacks();
+        }
+
+        #endregion
+
         #region public properties
         public ViewControl Single2DViewControl
         {
@@ -86,14 +105,14 @@ namespace QuataTia.AVT
                     case Single2DToolState.NavigationState:
                         {
                             PopToolState(Single3DToolState.MeasurementState);
-                            PushToolState(Single3DToolState.ManipulateState);
+                            PushToolState(Single3DToolState.NavigationState);
                             PushToolState(Single3DToolState.ClipState);
                         }
                         break;
 
                     case Single2DToolState.AnnotationState:
                         {
-                            PopToolState(Single3DToolState.ManipulateState);
+                            PopToolState(Single3DToolState.NavigationState);
                             PopToolState(Single3DToolState.ClipState);
                             PushToolState(Single3DToolState.MeasurementState);
                             PushToolState(Single3DToolState.ClipState);

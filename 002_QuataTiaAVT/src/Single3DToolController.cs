@@ -16,7 +16,8 @@ namespace QuataTia.AVT
         WindowLevelState = 2,
         MeasurementState = 1,
         NavigationState = 0,
-        LensState = 3
+        LensState = 3,
+        ClipState = 4
     }
     #endregion
 

@@ -27,6 +27,26 @@ namespace QuataTia.AVT
 
         #endregion
 
+        #region initialization
+
+        public override void Initialize(Component pFramework)
+        {
+            // The component initializes every controller it holds each time; create once.
+            if (m_pCoreController != null)
+            {
+                return;
+            }
+
+            m_pSingle3dViewCtrl = new ViewControl();
+            m_pCoreController = (QuataTia.ViewController*)QuataTia.Single3DViewController.Create(pFramework.GetFramework(), m_pPresetViewController.GetCoreController());
+            QuataTia.ViewController.AttachView(m_pCoreController, m_pSingle3dViewCtrl.GetView(), 0);
+            Module1.SetClipStateCallback((QuataTia.Single3DViewController*)m_pCoreController, Callback(new BoolCallback.Delegate(OnClipStateChanged)));
+            Module1.SetLensStateCallback((QuataTia.Single3DViewController*)m_pCoreController, Callback(new BoolCallback.Delegate(OnLensStateChanged)));
+            RegisterAnnotationCallbacks();
+        }
+
+        #endregion
+
         #region public properties
         public ViewControl Single3DViewControl
         {
@@ -53,7 +73,7 @@ namespace QuataTia.AVT
                     case Single3DToolState.LensState:
                         {
                             PopToolState(Single3DToolState.MeasurementState);
-                            PushToolState(Single3DToolState.ManipulateState);
+                            PushToolState(Single3DToolState.NavigationState);
                             PushToolState(Single3DToolState.ClipState);
                             PushToolState(Single3DToolState.LensState);
                         }
@@ -61,7 +81,7 @@ namespace QuataTia.AVT
 
                     case Single3DToolState.MeasurementState:
                         {
-                            PopToolState(Single3DToolState.ManipulateState);
+                            PopToolState(Single3DToolState.NavigationState);
                             PopToolState(Single3DToolState.ClipState);
                             PopToolState(Single3DToolState.LensState);
                             PushToolState(Single3DToolState.MeasurementState);

@@ -41,6 +41,34 @@ namespace QuataTia.AVT
             return GetSlabSeries2D(fSlabThickness, fSlabThickness);
         }
 
+        public ImageSeries3D GetSlabSeries(float fSlabThickness, float fSlabSpacing)
+        {
+            unsafe
+            {
+                QuataTia.ImageSeries3D* pSlabs = Module1.GetSlabSeries(m_pCoreController, fSlabThickness, fSlabSpacing);
+                if (pSlabs == null)
+                    return null;
+                return new ImageSeries3D(pSlabs);
+            }
+        }
+
+        public ImageSeries2D[] GetSlabSeries2D(float fSlabThickness, float fSlabSpacing)
+        {
+            unsafe
+            {
+                QuataTia.ImageSeries2D*[] ppSlabs = new QuataTia.ImageSeries2D*[Module1.GetNumSlabs(m_pCoreController, fSlabThickness, fSlabSpacing)];
+                fixed (QuataTia.ImageSeries2D** pp = ppSlabs)
+                {
+                    if (!Module1.GetSlabSeries2D(m_pCoreController, fSlabThickness, fSlabSpacing, pp))
+                        return null;
+                }
+                ImageSeries2D[] pSlabs = new ImageSeries2D[ppSlabs.Length];
+                for (int i = 0; i < ppSlabs.Length; i++)
+                    pSlabs[i] = new ImageSeries2D(ppSlabs[i]);
+                return pSlabs;
+            }
+        }
+
         #endregion
 
         #region ThickSlabModule specific tools
@@ -451,10 +479,36 @@ namespace QuataTia.AVT
             m_pObliqueViewCtrl = null;
             m_pThickSlabViewCtrl= null;
             
-            this.m_pCoreController = 0;	// first assignment necessary for proper Dispose 
+            unsafe { this.m_pCoreController = null; }	// first assignment necessary for proper Dispose 
                             
         }
         
+        public override void Initialize(Component pFramework)
+        {
+            // The component initializes every controller it holds each time; create once.
+            unsafe
+            {
+                if (m_pCoreController != null)
+                {
+                    return;
+                }
+
+                m_pAcquisitionViewCtrl = new ViewControl();
+                m_pObliqueViewCtrl = new ViewControl();
+                m_pThickSlabViewCtrl = new ViewControl();
+                m_pCoreController = Module1.CreateThickSlabController(pFramework.GetFramework());
+                QuataTia.ViewController.AttachView(m_pCoreController, m_pAcquisitionViewCtrl.GetView(), (int)ViewType.vtAcquisition);
+                QuataTia.ViewController.AttachView(m_pCoreController, m_pObliqueViewCtrl.GetView(), (int)ViewType.vtOblique);
+                QuataTia.ViewController.AttachView(m_pCoreController, m_pThickSlabViewCtrl.GetView(), (int)ViewType.vtSlabbing);
+                Module1.SetThicknessCallback(m_pCoreController, Callback(new VoidCallback.Delegate(OnThicknessChanged)));
+                Module1.SetWindowLevelCallback(m_pCoreController, Callback(new WindowLevelCallback.Delegate(OnWindowLevelChanged)));
+                Module1.SetSlabRenderModeCallback(m_pCoreController, Callback(new VoidCallback.Delegate(OnSlabRenderModeChanged)));
+                Module1.SetSlabProgressCallback(m_pCoreController, Callback(new SlabProgressHandlers.Delegate(OnSlabSeriesProgressChanged)));
+                Module1.SetCinematicCallback(m_pCoreController, Callback(new CinematicHandlers.Delegate(OnCinematicChanged)));
+                RegisterAnnotationCallbacks();
+            }
+        }
+
         private void OnThicknessChanged()
         {
             ThicknessEventHandler handler = ThicknessChangedEvent;

@@ -403,6 +403,33 @@ unsafe public double GetRowPixelSpacing()
      }
 
      /// <summary>  
+     /// Method adding a new metadata item from its key and value.
+     /// </summary>
+     unsafe public void AddImageMetadataItem(string strKey, string strValue)
+     {
+       if (m_poImageSeries2D != null)
+       {
+         IntPtr pKey = Marshal.StringToHGlobalAnsi(strKey);
+         IntPtr pValue = Marshal.StringToHGlobalAnsi(strValue);
+         QuataTia.ImageSeries2D.AddImageMetadataItem(m_poImageSeries2D, (sbyte*)pKey, (sbyte*)pValue);
+         Marshal.FreeHGlobal(pKey);
+         Marshal.FreeHGlobal(pValue);
+       }
+     }
+
+     /// <summary>  
+     /// Method releasing the native image.
+     /// </summary>
+     unsafe private void DisposeAll()
+     {
+       if (m_poImageSeries2D != null)
+       {
+         QuataTia.ImageSeries2D.Destroy(m_poImageSeries2D);
+         m_poImageSeries2D = null;
+       }
+     }
+
+     /// <summary>  
      /// Method allowing to take exclusive access to the pixel data of the image series.
      /// These pixels must be unlocked via call to UnlockPixels.
      /// </summary>

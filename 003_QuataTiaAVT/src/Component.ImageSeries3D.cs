@@ -452,6 +452,47 @@ public partial class ImageSeries3D : IDisposable {
      }
 
   /// <summary>  
+  /// Method adding a volumetric metadata item from its key and value.
+  /// </summary>
+  unsafe public void AddVolumeMetadataItem(string strKey, string strValue)
+  {
+    if (m_poImageSeries3D != null)
+    {
+      IntPtr pKey = Marshal.StringToHGlobalAnsi(strKey);
+      IntPtr pValue = Marshal.StringToHGlobalAnsi(strValue);
+      QuataTia.ImageSeries3D.AddVolumeMetadataItem(m_poImageSeries3D, (sbyte*)pKey, (sbyte*)pValue);
+      Marshal.FreeHGlobal(pKey);
+      Marshal.FreeHGlobal(pValue);
+    }
+  }
+
+  /// <summary>  
+  /// Method retrieving a volumetric metadata item.
+  /// </summary>
+  /// <param name="nIdx">
+  /// Item index, 0 to NumVolumeMetaDataItems - 1.
+  /// </param>
+  /// <returns>
+  /// The item, or null past the end.
+  /// </returns>
+  unsafe public MetadataItem GetVolumeMetadataItem(Int32 nIdx)
+  {
+    MetadataItem pItem = null;
+    if (m_poImageSeries3D != null)
+    {
+      NativeString oKey = new NativeString();
+      NativeString oValue = new NativeString();
+      if (QuataTia.ImageSeries3D.GetVolumeMetadataItem(m_poImageSeries3D, nIdx, &oKey, &oValue))
+      {
+        pItem = new MetadataItem(new string(oKey.p), new string(oValue.p));
+      }
+      Marshal.FreeHGlobal((IntPtr)oKey.p);
+      Marshal.FreeHGlobal((IntPtr)oValue.p);
+    }
+    return pItem;
+  }
+
+  /// <summary>  
   /// Method retrieving the number of 2D slice metadata of the current image series.
   /// </summary>
   /// <param name="nSliceId">
@@ -482,6 +523,33 @@ public partial class ImageSeries3D : IDisposable {
   public void AddSliceMetadataItem(Int32 nSliceId, MetadataItem pItem)
   {
     AddSliceMetadataItem(nSliceId, pItem.Key, pItem.Value);
+  }
+
+  /// <summary>  
+  /// Method adding a 2D slice metadata item from its key and value.
+  /// </summary>
+  unsafe public void AddSliceMetadataItem(Int32 nSliceId, string strKey, string strValue)
+  {
+    if (m_poImageSeries3D != null)
+    {
+      IntPtr pKey = Marshal.StringToHGlobalAnsi(strKey);
+      IntPtr pValue = Marshal.StringToHGlobalAnsi(strValue);
+      QuataTia.ImageSeries3D.AddSliceMetadataItem(m_poImageSeries3D, nSliceId, (sbyte*)pKey, (sbyte*)pValue);
+      Marshal.FreeHGlobal(pKey);
+      Marshal.FreeHGlobal(pValue);
+    }
+  }
+
+  /// <summary>  
+  /// Method releasing the native image series.
+  /// </summary>
+  unsafe private void DisposeAll()
+  {
+    if (m_poImageSeries3D != null)
+    {
+      QuataTia.ImageSeries3D.Destroy(m_poImageSeries3D);
+      m_poImageSeries3D = null;
+    }
   }
 
     /// <summary>  

@@ -452,6 +452,141 @@ public abstract partial class ViewController : IDisposable
   /// </summary>
   unsafe protected QuataTia.ViewController *m_pCoreController;
 
+  /// <summary>  
+  /// Delegates handed to the native controller, kept alive as long as this controller.
+  /// </summary>
+  private readonly List<Delegate> m_Callbacks = new List<Delegate>();
+
+  /// <summary>  
+  /// Method keeping a managed callback alive and returning its native function pointer.
+  /// </summary>
+  protected IntPtr Callback(Delegate pCallback)
+  {
+    m_Callbacks.Add(pCallback);
+    return Marshal.GetFunctionPointerForDelegate(pCallback);
+  }
+
+  /// <summary>  
+  /// Method registering the measurement and annotation handlers with the native controller.
+  /// </summary>
+  unsafe protected void RegisterAnnotationCallbacks()
+  {
+    QuataTia.ViewController.SetAnnotationCallbacks(m_pCoreController,
+      Callback(new AnnotationSizeCallback.Delegate(OnPointMeasurementChanged)),
+      Callback(new AnnotationUnitCallback.Delegate(OnLineMeasurementChanged)),
+      Callback(new AnnotationSizeUnitCallback.Delegate(OnROIMeasurementChanged)),
+      Callback(new AnnotationStyleDataCallback.Delegate(OnTextChanged)),
+      Callback(new AnnotationStyleCallback.Delegate(OnFreeHandChanged)));
+  }
+
+  /// <summary>  
+  /// Push a tool on the native tool state so it takes part in the interaction.
+  /// </summary>
+  unsafe public void PushToolState(int nTool)
+  {
+    if (m_pCoreController != null)
+    {
+      QuataTia.ViewController.PushToolState(m_pCoreController, nTool);
+    }
+  }
+
+  /// <summary>  
+  /// Pop a tool from the native tool state.
+  /// </summary>
+  unsafe public void PopToolState(int nTool)
+  {
+    if (m_pCoreController != null)
+    {
+      QuataTia.ViewController.PopToolState(m_pCoreController, nTool);
+    }
+  }
+
+  public void PushToolState(Single3DToolState eTool)
+  {
+    PushToolState((int)eTool);
+  }
+
+  public void PopToolState(Single3DToolState eTool)
+  {
+    PopToolState((int)eTool);
+  }
+
+  /// <summary>  
+  /// Whether the metadata overlay of the given view is shown.
+  /// </summary>
+  [return: MarshalAs(UnmanagedType.U1)]
+  unsafe public bool GetMetaDataVisible(int nView)
+  {
+    return m_pCoreController != null && QuataTia.ViewController.GetMetaDataVisible(m_pCoreController, nView);
+  }
+
+  unsafe public void SetMetaDataVisible([MarshalAs(UnmanagedType.U1)] bool bVisible, int nView)
+  {
+    if (m_pCoreController != null)
+    {
+      QuataTia.ViewController.SetMetaDataVisible(m_pCoreController, bVisible, nView);
+    }
+  }
+
+  /// <summary>  
+  /// Show the metadata value of strKey, printf-formatted by strFormat, in a quadrant of a view.
+  /// </summary>
+  unsafe public void SetMetadataDisplayItem(string strKey, DisplayQuadrant eQuadrant, string strFormat, int nView)
+  {
+    if (m_pCoreController != null)
+    {
+      IntPtr pKey = Marshal.StringToHGlobalAnsi(strKey);
+      IntPtr pFormat = Marshal.StringToHGlobalAnsi(strFormat);
+      QuataTia.ViewController.SetMetadataDisplayItem(m_pCoreController, (sbyte*)pKey, ConvertToInternalLoc(eQuadrant), (sbyte*)pFormat, nView);
+      Marshal.FreeHGlobal(pKey);
+      Marshal.FreeHGlobal(pFormat);
+    }
+  }
+
+  unsafe public void SetMetadataTextFont(TextFont eFont, int nView)
+  {
+    if (m_pCoreController != null)
+    {
+      QuataTia.ViewController.SetMetadataTextFont(m_pCoreController, (int)eFont, nView);
+    }
+  }
+
+  unsafe public void SetMetaDataTextVerticalSpacing(float fCharHeight, int nView)
+  {
+    if (m_pCoreController != null)
+    {
+      QuataTia.ViewController.SetMetaDataTextVerticalSpacing(m_pCoreController, fCharHeight, nView);
+    }
+  }
+
+  unsafe public void SetMetaDataTextColor(float fRed, float fGreen, float fBlue, float fAlpha, int nView)
+  {
+    if (m_pCoreController != null)
+    {
+      QuataTia.ViewController.SetMetaDataTextColor(m_pCoreController, fRed, fGreen, fBlue, fAlpha, nView);
+    }
+  }
+
+  unsafe public void ClearMetaDataDisplayItems(int nView)
+  {
+    if (m_pCoreController != null)
+    {
+      QuataTia.ViewController.ClearMetaDataDisplayItems(m_pCoreController, nView);
+    }
+  }
+
+  /// <summary>  
+  /// Method releasing the native controller.
+  /// </summary>
+  unsafe private void DisposeAll()
+  {
+    if (m_pCoreController != null)
+    {
+      QuataTia.ViewController.Destroy(m_pCoreController);
+      m_pCoreController = null;
+    }
+  }
+
    /// <summary>  
    /// Method initializing the view controller to work with the set framework.
    /// </summary>

@@ -74,6 +74,40 @@ public partial class Component : IDisposable {
   }
 
   /// <summary>  
+  /// Constructor creating the native framework.
+  /// </summary>
+  unsafe public Component()
+  {
+    m_pControllers = new List<ViewController>();
+    m_pCoreFramework = Framework.Create();
+  }
+
+  /// <summary>  
+  /// Method starting a memory intensive background process that StopProgress can cancel.
+  /// </summary>
+  unsafe public void StartProgress(string strMessage)
+  {
+    Framework.StartProgress(m_pCoreFramework);
+  }
+
+  /// <summary>  
+  /// Method releasing the view controllers and the native framework.
+  /// </summary>
+  unsafe private void DisposeAll()
+  {
+    foreach (ViewController pController in m_pControllers)
+    {
+      pController.Dispose();
+    }
+    m_pControllers.Clear();
+    if (m_pCoreFramework != null)
+    {
+      Framework.Destroy(m_pCoreFramework);
+      m_pCoreFramework = null;
+    }
+  }
+
+  /// <summary>  
   /// Method paiting this component.
   /// </summary>
   unsafe public void Render()

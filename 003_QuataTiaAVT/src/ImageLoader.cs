@@ -95,6 +95,36 @@ namespace QuataTia.AVT
 
         public int GetImageMetadataCount(int nImage) { return m_pLoader->GetImageMetadataCount(nImage); }
 
+        // Native progress function: reaches the loader that is loading now.
+        private delegate bool ProgressCallback(float f);
+        private static readonly ProgressCallback s_ProgressCallback = OnNativeLoadProgress;
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        private static bool OnNativeLoadProgress(float f)
+        {
+            return s_ImageLoader == null || s_ImageLoader.OnLoadProgress(f);
+        }
+
+        /// <summary>
+        /// Loads the DICOM series in the folder; null when nothing was loaded or a
+        /// LoadProgressEvent handler cancelled.
+        /// </summary>
+        public ImageSeries3D Load(string strFolder)
+        {
+            s_ImageLoader = this;
+            IntPtr pFolder = Marshal.StringToHGlobalAnsi(strFolder);
+            try
+            {
+                QuataTia.ImageSeries3D* pVolume = m_pLoader->Load((sbyte*)pFolder, Marshal.GetFunctionPointerForDelegate(s_ProgressCallback));
+                return pVolume != null ? new ImageSeries3D(pVolume) : null;
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(pFolder);
+                s_ImageLoader = null;
+            }
+        }
+
         [return: MarshalAs(UnmanagedType.U1)]
         public bool OnLoadProgress(float f)
         {

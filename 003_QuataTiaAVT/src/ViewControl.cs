@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using CSI;
+using static QuataTia.NativeMethods;
 
 namespace QuataTia.AVT
 {

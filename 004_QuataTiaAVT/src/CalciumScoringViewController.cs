@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 
 using QuataTia; //ViewController class
+using static QuataTia.NativeMethods;
 
 namespace QuataTia.AVT
 {
@@ -76,6 +77,26 @@ namespace QuataTia.AVT
             }
         }
 
+
+        /// <summary>
+        /// Creates the native controller and its view control on the component's framework
+        /// </summary>
+        unsafe public override void Initialize(Component pFramework)
+        {
+            // The component initializes every controller it holds each time; create once.
+            if (m_pCoreController != null)
+            {
+                return;
+            }
+
+            m_pSingle2dViewCtrl = new ViewControl();
+            m_pCSViewController = CalciumScoringViewController_Create(pFramework.GetFramework());
+            m_pCoreController = (QuataTia.ViewController*)m_pCSViewController;
+            QuataTia.ViewController.AttachView(m_pCoreController, m_pSingle2dViewCtrl.GetView(), 0);
+            CalciumScoringViewController_SetWindowLevelCallback(m_pCSViewController, Callback(new WindowLevelHandlers.Delegate(OnWindowLevelChanged)));
+            CalciumScoringViewController_SetSliceCallback(m_pCSViewController, Callback(new SliceChangedHandlers.Delegate(OnSliceChanged)));
+            RegisterAnnotationCallbacks();
+        }
 
     #region Dispose Pattern Implementation
     
@@ -156,6 +177,10 @@ namespace QuataTia.AVT
             {
                 return CalciumScoringViewController_GetSliceIndex(m_pCSViewController); 
             }
+            set
+            {
+                CalciumScoringViewController_SetSliceIndex(m_pCSViewController, value);
+            }
         }
 
         /// <summary>
@@ -219,6 +244,12 @@ namespace QuataTia.AVT
         /// </summary>
         unsafe public System.Drawing.Color CalciumColor
         {
+            get
+            {
+                float fRed, fGreen, fBlue, fAlpha;
+                CalciumScoringViewController_GetCalciumColor(m_pCSViewController, &fRed, &fGreen, &fBlue, &fAlpha);
+                return System.Drawing.Color.FromArgb((int)(fAlpha * 255.0f + 0.5f), (int)(fRed * 255.0f + 0.5f), (int)(fGreen * 255.0f + 0.5f), (int)(fBlue * 255.0f + 0.5f));
+            }
             set
             {
                 CalciumScoringViewController_SetCalciumColor(m_pCSViewController, (value).R / 255.0f, (value).G / 255.0f, (value).B / 255.0f, (value).A / 255.0f);
@@ -230,6 +261,12 @@ namespace QuataTia.AVT
         /// </summary>
         unsafe public System.Drawing.Color SelectionColor
         {
+            get
+            {
+                float fRed, fGreen, fBlue, fAlpha;
+                CalciumScoringViewController_GetSelectionColor(m_pCSViewController, &fRed, &fGreen, &fBlue, &fAlpha);
+                return System.Drawing.Color.FromArgb((int)(fAlpha * 255.0f + 0.5f), (int)(fRed * 255.0f + 0.5f), (int)(fGreen * 255.0f + 0.5f), (int)(fBlue * 255.0f + 0.5f));
+            }
             set
             {
                 CalciumScoringViewController_SetSelectionColor(m_pCSViewController, value.R / 255.0f, value.G / 255.0f, value.B / 255.0f, value.A / 255.0f);

@@ -9,6 +9,7 @@ using System;
 using System.Runtime.InteropServices;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.IO;
 
 namespace QuataTia.AVT
 {
@@ -16,8 +17,41 @@ namespace QuataTia.AVT
     {
         public delegate void ReportChangedEventHandler(object sender, ReportEventArgs e);
         public event ReportChangedEventHandler ReportChangedEvent;
+        public unsafe ReportManager(QuataTia.ReportManager* pManager)
+        {
+            m_this = pManager;
+            // The native report calls OnReportChanged after each change. The handle keeps this
+            // wrapper, and so its listeners, alive while the callback is registered.
+            m_Callback = new CallbackHolder.Delegate(OnReportChanged);
+            m_hCallback = GCHandle.Alloc(m_Callback);
+            m_pCallback = Marshal.GetFunctionPointerForDelegate(m_Callback);
+            NativeMethods.ReportAddCallback(m_this, m_pCallback);
+        }
+        private void OnReportChanged()
+        {
+            ReportEventArgs args = new ReportEventArgs();
+            unsafe
+            {
+                // The callback carries no arguments; what changed is read from the native report.
+                QuataTia.ReportManager.EventArgs nativeArgs;
+                NativeMethods.ReportGetEventArgs(m_this, &nativeArgs);
+                args.eType = (ReportEventType)nativeArgs.eType;
+                args.nIndex = nativeArgs.nIndex;
+            }
+            ReportChangedEventHandler handler = ReportChangedEvent;
+            if (handler != null)
+                handler(this, args);
+        }
         private void Dealloc()
         {
+            unsafe
+            {
+                if (m_hCallback.IsAllocated)
+                {
+                    NativeMethods.ReportRemoveCallback(m_this, m_pCallback);
+                    m_hCallback.Free();
+                }
+            }
         }
         [return: MarshalAs(UnmanagedType.U1)]
         public bool SaveReportSummaryAsPDF(string strFileName)
@@ -33,6 +67,21 @@ namespace QuataTia.AVT
                 Marshal.FreeHGlobal(pPath);
             }
             return bRet;
+        }
+        public Stream GetReportSummaryAsPDF()
+        {
+            unsafe
+            {
+                // The native buffer is only valid until the next call, so the bytes are copied
+                // into a stream of their own. Returns null when the native side makes no PDF.
+                byte* pData;
+                int nSize;
+                if (!NativeMethods.ReportGetPDF(m_this, &pData, &nSize))
+                    return null;
+                byte[] data = new byte[nSize];
+                Marshal.Copy(new IntPtr(pData), data, 0, nSize);
+                return new MemoryStream(data);
+            }
         }
         public int AutoCaptureCount
         {
@@ -170,6 +219,81 @@ namespace QuataTia.AVT
             // Fixed at 8 on the managed side and not read from the native report.
             get { return 8; }
         }
+        public ReportInfoItem[] GetInfoBlockTags()
+        {
+            unsafe
+            {
+                // At most MaxInfoBlockTags items are read.
+                ReportInfoItem[] items = new ReportInfoItem[Math.Min(NativeMethods.ReportGetInfoBlockTagCount(m_this), MaxInfoBlockTags)];
+                for (int i = 0; i < items.Length; i++)
+                {
+                    QuataTia.ReportInfoItem* pItem = NativeMethods.ReportGetInfoBlockTag(m_this, i);
+                    items[i].sDisplayLabel = new string(pItem->label.p);
+                    items[i].sMetadataTag = new string(pItem->tag.p);
+                }
+                return items;
+            }
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool SetInfoBlockTags(ReportInfoItem[] items)
+        {
+            unsafe
+            {
+                // Only the first MaxInfoBlockTags items are sent. Their strings go into ANSI
+                // buffers that are freed right after the native call.
+                int nCount = Math.Min(items.Length, MaxInfoBlockTags);
+                QuataTia.ReportInfoItem* pItems = stackalloc QuataTia.ReportInfoItem[nCount];
+                for (int i = 0; i < nCount; i++)
+                {
+                    pItems[i].label.p = (sbyte*)Marshal.StringToHGlobalAnsi(items[i].sDisplayLabel).ToPointer();
+                    pItems[i].tag.p = (sbyte*)Marshal.StringToHGlobalAnsi(items[i].sMetadataTag).ToPointer();
+                }
+                bool bRet = NativeMethods.ReportSetInfoBlockTags(m_this, pItems, nCount);
+                for (int i = 0; i < nCount; i++)
+                {
+                    Marshal.FreeHGlobal(new IntPtr(pItems[i].label.p));
+                    Marshal.FreeHGlobal(new IntPtr(pItems[i].tag.p));
+                }
+                return bRet;
+            }
+        }
+        public ReportRiskCategory[] GetRiskCategories()
+        {
+            unsafe
+            {
+                // At most MaxRiskCategories categories are read.
+                ReportRiskCategory[] categories = new ReportRiskCategory[Math.Min(NativeMethods.ReportGetRiskCategoryCount(m_this), MaxRiskCategories)];
+                for (int i = 0; i < categories.Length; i++)
+                {
+                    QuataTia.ReportRiskCategory* pCategory = NativeMethods.ReportGetRiskCategory(m_this, i);
+                    categories[i].nMinAgatstonScore = pCategory->nMin;
+                    categories[i].nMaxAgatstonScore = pCategory->nMax;
+                    categories[i].sDescription = new string(pCategory->description.p);
+                }
+                return categories;
+            }
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool SetRiskCategories(ReportRiskCategory[] categories)
+        {
+            unsafe
+            {
+                // Only the first MaxRiskCategories categories are sent, with the same buffer
+                // handling as SetInfoBlockTags.
+                int nCount = Math.Min(categories.Length, MaxRiskCategories);
+                QuataTia.ReportRiskCategory* pCategories = stackalloc QuataTia.ReportRiskCategory[nCount];
+                for (int i = 0; i < nCount; i++)
+                {
+                    pCategories[i].nMin = categories[i].nMinAgatstonScore;
+                    pCategories[i].nMax = categories[i].nMaxAgatstonScore;
+                    pCategories[i].description.p = (sbyte*)Marshal.StringToHGlobalAnsi(categories[i].sDescription).ToPointer();
+                }
+                bool bRet = NativeMethods.ReportSetRiskCategories(m_this, pCategories, nCount);
+                for (int i = 0; i < nCount; i++)
+                    Marshal.FreeHGlobal(new IntPtr(pCategories[i].description.p));
+                return bRet;
+            }
+        }
         public void ResetRiskCategories()
         {
             unsafe { NativeMethods.ReportResetRiskCategories(m_this); }
@@ -228,5 +352,8 @@ namespace QuataTia.AVT
         }
 
         private unsafe QuataTia.ReportManager* m_this;
+        private CallbackHolder.Delegate m_Callback;
+        private GCHandle m_hCallback;
+        private IntPtr m_pCallback;
     }
 }

@@ -9,8 +9,39 @@ namespace QuataTia.AVT
 {
     public class Vessel : IDisposable
     {
+        public unsafe Vessel(QuataTia.Vessel* pVessel)
+        {
+            m_this = pVessel;
+        }
+        public string Name
+        {
+            get { unsafe { return new string(NativeMethods.VesselGetName(m_this)); } }
+            set
+            {
+                unsafe
+                {
+                    // The name goes into a temporary ANSI buffer that is freed right after the
+                    // native call.
+                    IntPtr pName = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(value);
+                    NativeMethods.VesselSetName(m_this, (sbyte*)pName.ToPointer());
+                    System.Runtime.InteropServices.Marshal.FreeHGlobal(pName);
+                }
+            }
+        }
         public Color Color
         {
+            get
+            {
+                unsafe
+                {
+                    // The native 0–1 channels are scaled back to 0–255 and rounded, so a colour
+                    // that was set comes back unchanged.
+                    float fRed, fGreen, fBlue, fAlpha;
+                    NativeMethods.VesselGetColor(m_this, &fRed, &fGreen, &fBlue, &fAlpha);
+                    return Color.FromArgb((int)(fAlpha * 255.0 + 0.5), (int)(fRed * 255.0 + 0.5),
+                        (int)(fGreen * 255.0 + 0.5), (int)(fBlue * 255.0 + 0.5));
+                }
+            }
             set
             {
                 unsafe

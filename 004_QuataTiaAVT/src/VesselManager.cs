@@ -13,8 +13,26 @@ namespace QuataTia.AVT
     {
         public delegate void VesselsChangedEventHandler();
         public event VesselsChangedEventHandler VesselsChangedEvent;
+        public unsafe VesselManager(QuataTia.VesselManager* pManager)
+        {
+            m_this = pManager;
+            // The native manager calls OnVesselsChanged after each marking change. The handle
+            // keeps this wrapper, and so its listeners, alive while the callback is registered.
+            m_Callback = new CallbackHolder.Delegate(OnVesselsChanged);
+            m_hCallback = GCHandle.Alloc(m_Callback);
+            m_pCallback = Marshal.GetFunctionPointerForDelegate(m_Callback);
+            NativeMethods.VesselAddCallback(m_this, m_pCallback);
+        }
         private void Dealloc()
         {
+            unsafe
+            {
+                if (m_hCallback.IsAllocated)
+                {
+                    NativeMethods.VesselRemoveCallback(m_this, m_pCallback);
+                    m_hCallback.Free();
+                }
+            }
         }
         public int VesselCount
         {
@@ -54,6 +72,16 @@ namespace QuataTia.AVT
             }
             return vessel;
         }
+        public void RenameVessel(int nIndex, string strName)
+        {
+            unsafe
+            {
+                // The index is passed unchecked like GetVessel's; an unknown index renames nothing.
+                IntPtr pName = Marshal.StringToHGlobalAnsi(strName);
+                NativeMethods.VesselRename(m_this, unchecked((uint)nIndex), (sbyte*)pName.ToPointer());
+                Marshal.FreeHGlobal(pName);
+            }
+        }
         public void OnVesselsChanged()
         {
             // The delegate is copied first, so a handler removed between the null check and the
@@ -79,5 +107,8 @@ namespace QuataTia.AVT
         }
 
         private unsafe QuataTia.VesselManager* m_this;
+        private CallbackHolder.Delegate m_Callback;
+        private GCHandle m_hCallback;
+        private IntPtr m_pCallback;
     }
 }

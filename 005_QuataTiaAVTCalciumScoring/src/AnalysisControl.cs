@@ -11,6 +11,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
+using QuataTia.AVT.Components;
 
 namespace QuataTia.AVT.CalciumScoring
 {
@@ -646,7 +647,7 @@ namespace QuataTia.AVT.CalciumScoring
         void toolStripButtonNavigate_Click(object sender, EventArgs e)
         {
             SetActiveButton(toolStripButtonNavigate);
-            m_ViewController.InteractionMode = CalciumScoringToolState.eNavigating;
+            m_ViewController.InteractionMode = CalciumScoringToolState.NavigationState;
 
             if (m_MeasurementDialog != null)
             {
@@ -657,7 +658,7 @@ namespace QuataTia.AVT.CalciumScoring
         void toolStripButtonMeasure_Click(object sender, EventArgs e)
         {
             SetActiveButton(toolStripButtonMeasure);
-            m_ViewController.InteractionMode = CalciumScoringToolState.eCreatingAnnotation;
+            m_ViewController.InteractionMode = CalciumScoringToolState.AnnotationState;
             // The palette's current annotation type is used, so reopening Measure resumes the last
             // chosen measurement tool.
             m_ViewController.SetAnnotationType(m_MeasurementDialog.GetAnnotationType());
@@ -671,8 +672,8 @@ namespace QuataTia.AVT.CalciumScoring
         void toolStripButtonAnnotate_Click(object sender, EventArgs e)
         {
             SetActiveButton(toolStripButtonAnnotate);
-            m_ViewController.InteractionMode = CalciumScoringToolState.eCreatingAnnotation;
-            m_ViewController.SetAnnotationType(AnnotationType.eText);
+            m_ViewController.InteractionMode = CalciumScoringToolState.AnnotationState;
+            m_ViewController.SetAnnotationType(AnnotationType.Text);
 
             if (m_MeasurementDialog != null)
             {
@@ -683,10 +684,10 @@ namespace QuataTia.AVT.CalciumScoring
         void toolStripButtonFreehand_Click(object sender, EventArgs e)
         {
             SetActiveButton(toolStripButtonFreehand);
-            m_ViewController.InteractionMode = CalciumScoringToolState.eCreatingAnnotation;
+            m_ViewController.InteractionMode = CalciumScoringToolState.AnnotationState;
             // Freehand drawing uses the eSelection annotation type, which OnAnnotationTypeChanged
             // maps back to this button.
-            m_ViewController.SetAnnotationType(AnnotationType.eSelection);
+            m_ViewController.SetAnnotationType(AnnotationType.Freehand);
 
             if (m_MeasurementDialog != null)
             {
@@ -697,7 +698,7 @@ namespace QuataTia.AVT.CalciumScoring
         void toolStripButtonMark_Click(object sender, EventArgs e)
         {
             SetActiveButton(toolStripButtonMark);
-            m_ViewController.InteractionMode = CalciumScoringToolState.eMarkingCalcium;
+            m_ViewController.InteractionMode = CalciumScoringToolState.SelectionState;
             
             if (m_MeasurementDialog != null)
             {
@@ -708,7 +709,7 @@ namespace QuataTia.AVT.CalciumScoring
         void toolStripButtonErase_Click(object sender, EventArgs e)
         {
             SetActiveButton(toolStripButtonErase);
-            m_ViewController.InteractionMode = CalciumScoringToolState.eErasingCalcium;
+            m_ViewController.InteractionMode = CalciumScoringToolState.UnSelectionState;
             
             if (m_MeasurementDialog != null)
             {
@@ -734,27 +735,27 @@ namespace QuataTia.AVT.CalciumScoring
         {
             // Always display these things
             m_ViewController.ClearMetaDataDisplayItems();
-            m_ViewController.SetMetadataDisplayItem("#SLICENUMBER", DisplayQuadrant.eBottomRight, "Slice#: %d/%d");
-            m_ViewController.SetMetadataDisplayItem("#WINDOWLEVEL", DisplayQuadrant.eBottomRight, "Window/Level: %.1f/%.1f");
+            m_ViewController.SetMetadataDisplayItem("#SLICENUMBER", DisplayQuadrant.BottomRightQuadrant, "Slice#: %d/%d");
+            m_ViewController.SetMetadataDisplayItem("#WINDOWLEVEL", DisplayQuadrant.BottomRightQuadrant, "Window/Level: %.1f/%.1f");
 
             int counter = 0;
             foreach (string item in m_dlgImageDetails.SelectedMetadata)
             {
                 counter++;
                 string key = string.Format("{0}: %s", item);
-                DisplayQuadrant quadrant = DisplayQuadrant.eTopLeft;
+                DisplayQuadrant quadrant = DisplayQuadrant.TopLeftQuadrant;
                 switch ((counter / 4) % 3)
                 {
                     case 0:
-                        quadrant = DisplayQuadrant.eTopLeft;
+                        quadrant = DisplayQuadrant.TopLeftQuadrant;
                         break;
 
                     case 1:
-                        quadrant = DisplayQuadrant.eTopRight;
+                        quadrant = DisplayQuadrant.TopRightQuadrant;
                         break;
 
                     case 2:
-                        quadrant = DisplayQuadrant.eBottomRight;
+                        quadrant = DisplayQuadrant.BottomRightQuadrant;
                         break;
                 }
 
@@ -831,9 +832,9 @@ namespace QuataTia.AVT.CalciumScoring
         /// </summary>
         private void OnAnnotationTypeChanged(AnnotationType eType)
         {
-            if (eType == AnnotationType.e3PointAngle ||
-                eType == AnnotationType.eDistance ||
-                eType == AnnotationType.eEllipse)
+            if (eType == AnnotationType.Point ||
+                eType == AnnotationType.Line ||
+                eType == AnnotationType.ROI)
             {
                 SetActiveButton(toolStripButtonMeasure);
 
@@ -850,7 +851,7 @@ namespace QuataTia.AVT.CalciumScoring
                     m_MeasurementDialog.Hide();
                 }
 
-                if (eType == AnnotationType.eSelection)
+                if (eType == AnnotationType.Freehand)
                 {
                     SetActiveButton(toolStripButtonFreehand);
                 }

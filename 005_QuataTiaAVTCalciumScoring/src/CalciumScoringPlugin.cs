@@ -21,10 +21,9 @@ using System.Drawing.Printing;
 
 using System.ComponentModel.Design;
 
-using QuataTia.AVT.Controls; using QuataTia.AVT.Components;
+using QuataTia.AVT.Components;
 using QuataTia.AVT.CalciumScoring.Components;
 using O2S.Components.PDFRender4NET;//PDF Reader
-using QuataTia.AVT.CalciumScoring.Settings;
 
 
 namespace QuataTia.AVT.CalciumScoring
@@ -440,7 +439,7 @@ namespace QuataTia.AVT.CalciumScoring
 			// values set on the controller before then. The mouse-down hooks cover the panel, the
 			// report control and the calcium scoring view control, so a click on any of them calls
 			// PBActivateInGrid.
-			m_CalciumScoringViewController.InteractionMode= CalciumScoringToolState.SelectMode;
+			m_CalciumScoringViewController.InteractionMode= CalciumScoringToolState.SelectionState;
 			m_CalciumScoringViewController.EnableCalciumHighlighting = true;
 
 			this.MouseDown += new MouseEventHandler(this.MyMouseDown);

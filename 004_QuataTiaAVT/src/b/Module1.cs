@@ -44,341 +44,428 @@ internal unsafe partial class Module1
 	[FixedAddressValueType]
 	internal static delegate*<void>* __onexitend_app_domain;
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[FixedAddressValueType]
+	internal static uint __native_dllmain_reason;
+
+	[FixedAddressValueType]
+	internal static uint __native_vcclrit_reason;
+
+	[FixedAddressValueType]
+	internal static __enative_startup_state __native_startup_state;
+
+	[FixedAddressValueType]
+	internal static bool eu;
+
+	[FixedAddressValueType]
+	internal static bool ew;
+
+	[FixedAddressValueType]
+	internal static bool fa;
+
+	[FixedAddressValueType]
+	internal static int ex;
+
+	[FixedAddressValueType]
+	internal static delegate*<void>* fh;
+
+	[FixedAddressValueType]
+	internal static delegate*<void>* fi;
+
+	[FixedAddressValueType]
+	internal static uint fg;
+
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern std.NativeValue* jf(std.NativeValue* p0, sbyte* p1);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern std.NativeValue* jf(std.NativeValue* p0, std.NativeValue* p1);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void jg(std.NativeValue* p0);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern sbyte* jh(std.NativeValue* p0);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void* @new(uint p0);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern int __CxxQueryExceptionSize();
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern int __CxxDetectRethrow(void* p0);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.StdCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.StdCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void _CxxThrowException(void* p0, _s__ThrowInfo* p1);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void __CxxUnregisterExceptionObject(void* p0, int p1);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void delete(void* p0);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern QuataTia.CalciumScoringViewController* ji(QuataTia.CalciumScoringViewController* p0);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void jj(QuataTia.CalciumScoringViewController* p0, QuataTia.CalciumScoringToolState.ToolState p1);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void jk(QuataTia.CalciumScoringViewController* p0, float p1);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void jl(QuataTia.CalciumScoringViewController* p0, float p1);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern float jm(QuataTia.CalciumScoringViewController* p0);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern float jn(QuataTia.CalciumScoringViewController* p0);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern uint jo(QuataTia.CalciumScoringViewController* p0);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void jp(QuataTia.CalciumScoringViewController* p0, uint p1);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern QuataTia.VesselManager* js(QuataTia.CalciumScoringViewController* p0);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern QuataTia.ReportManager* jt(QuataTia.CalciumScoringViewController* p0);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void ju(QuataTia.CalciumScoringViewController* p0, float p1, float p2, float p3, float p4);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void jv(QuataTia.CalciumScoringViewController* p0, float* p1, float* p2, float* p3, float* p4);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void jw(QuataTia.CalciumScoringViewController* p0, float p1, float p2, float p3, float p4);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void jx(QuataTia.CalciumScoringViewController* p0, float* p1, float* p2, float* p3, float* p4);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void jy(QuataTia.CalciumScoringViewController* p0, [MarshalAs(UnmanagedType.U1)] bool p1);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern int __CxxExceptionFilter(void* p0, void* p1, int p2, void* p3);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void jz(void* p0);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void _invalid_parameter_noinfo();
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern int __CxxRegisterExceptionObject(void* p0, void* p1);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern std.exception* ka(std.exception* p0, std.exception* p1);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern std.exception* ka(std.exception* p0, sbyte** p1);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern std.exception* ka(std.exception* p0);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void kb(std.exception* p0);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern uint kc(sbyte* p0);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	[return: MarshalAs(UnmanagedType.U1)]
 	public static extern bool kd(int* p0, int* p1);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	[return: MarshalAs(UnmanagedType.U1)]
 	public static extern bool ke(std.ios_base* p0);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern int kf(std.ios_base* p0);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern int kg(std.ios_base* p0);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern int kg(std.ios_base* p0, int p1);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void kh(std.u* p0);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern std.NativeValue* jf(std.NativeValue* p0);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern std.NativeValue* ki(std.NativeValue* p0, sbyte* p1);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void kj(std.q* p0, int p1, [MarshalAs(UnmanagedType.U1)] bool p2);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern std.p* kk(std.q* p0);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern std.r* kl(std.r* p0, int p1);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern std.r* km(std.r* p0);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern std.u* kn(std.u* p0, int p1, int p2);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern std.NativeValue* ko(std.u* p0, std.NativeValue* p1);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern int kp(std.p* p0, sbyte p1);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void kq(std.p* p0);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern sbyte kr(std.q* p0);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void ks(std.p* p0);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern std.r* kt(std.q* p0);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void ku(std.r* p0);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern int kv(std.p* p0, sbyte* p1, int p2);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern QuataTia.ReportManager.EventArgs* kx(QuataTia.ReportManager* p0, QuataTia.ReportManager.EventArgs* p1);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern int ky(QuataTia.ReportManager* p0);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern QuataTia.ReportImageCapture* kz(QuataTia.ReportManager* p0, int p1);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void la(QuataTia.ReportManager* p0, int p1, std.NativeValue* p2);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void lb(QuataTia.ReportManager* p0);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern int lc(QuataTia.ReportManager* p0);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern QuataTia.ReportImageCapture* ld(QuataTia.ReportManager* p0, int p1);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void le(QuataTia.ReportManager* p0, int p1, std.NativeValue* p2);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void lf(QuataTia.ReportManager* p0);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void lg(QuataTia.ReportManager* p0, sbyte* p1);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern sbyte* lh(QuataTia.ReportManager* p0);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void li(QuataTia.ReportManager* p0, sbyte* p1);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern sbyte* lj(QuataTia.ReportManager* p0);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	[return: MarshalAs(UnmanagedType.U1)]
 	public static extern bool lk(QuataTia.ReportManager* p0, std.NativeBuffer* p1);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	[return: MarshalAs(UnmanagedType.U1)]
 	public static extern bool ll(QuataTia.ReportManager* p0, sbyte* p1);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void lm(QuataTia.ReportManager* p0, std.ReportInfoBuffer* p1);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	[return: MarshalAs(UnmanagedType.U1)]
 	public static extern bool ln(QuataTia.ReportManager* p0, std.ReportInfoBuffer* p1);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void lo(QuataTia.ReportManager* p0);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void lp(QuataTia.ReportManager* p0, std.RiskCategoryBuffer* p1);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	[return: MarshalAs(UnmanagedType.U1)]
 	public static extern bool lq(QuataTia.ReportManager* p0, std.RiskCategoryBuffer* p1);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void lr(QuataTia.ReportManager* p0);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	[return: MarshalAs(UnmanagedType.U1)]
 	public static extern bool ls(QuataTia.ReportManager* p0, QuataTia.ReportManager.ImageCaptureType p1, int p2);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void lt(QuataTia.ReportManager* p0);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	[return: MarshalAs(UnmanagedType.U1)]
 	public static extern bool lu(QuataTia.ReportManager* p0, std.NativeValue* p1, std.IntBuffer* p2, std.IntBuffer* p3);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void lv(QuataTia.ReportManager* p0);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	[return: MarshalAs(UnmanagedType.U1)]
 	public static extern bool lw();
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern std.r* lx(std.r* p0, std.NativeValue* p1);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern std.NativeValue* ly(QuataTia.Vessel* p0, std.NativeValue* p1);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void lz(QuataTia.Vessel* p0, std.NativeValue* p1);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void ma(QuataTia.Vessel* p0, float* p1, float* p2, float* p3, float* p4);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void mb(QuataTia.Vessel* p0, float p1, float p2, float p3, float p4);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern float mc(QuataTia.Vessel* p0);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern float md(QuataTia.Vessel* p0);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern QuataTia.Vessel* me(QuataTia.VesselManager* p0, std.NativeValue* p1);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void mf(QuataTia.VesselManager* p0, uint p1, std.NativeValue* p2);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern uint mg(QuataTia.VesselManager* p0);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern QuataTia.Vessel* mh(QuataTia.VesselManager* p0, uint p1);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void mi(QuataTia.VesselManager* p0, int p1);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern QuataTia.Vessel* mj(QuataTia.VesselManager* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
 	public static extern void* _getFiberPtrId();
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void _amsg_exit(int p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
 	public static extern void __security_init_cookie();
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.StdCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.StdCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void Sleep(uint p0);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void ml(string p0, Exception p1);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void ml(string p0);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void mm();
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void mn(Exception p0, Exception p1);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void mo(EventHandler p0);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void _cexit();
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern int __FrameUnwindFilter(_EXCEPTION_POINTERS* p0);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void terminate();
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void* _encode_pointer(void* p0);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void* _decode_pointer(void* p0);
 
-	[DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("QuataTia", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void* _encoded_null();
+
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	public static extern void gp(std.ReportInfoBuffer* p0, uint p1, int p2);
+
+	[DllImport("QuataTia", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	public static extern void gr();
+
+	[DllImport("QuataTia", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	public static extern QuataTia.ReportInfoItem* gs(std.NativeRecord* p0, uint p1);
+
+	[DllImport("QuataTia", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	public static extern void gu();
+
+	[DllImport("QuataTia", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	public static extern QuataTia.ReportRiskCategory* gv(std.NativeTag* p0, uint p1);
+
+	[DllImport("QuataTia", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	public static extern void gz();
+
+	[DllImport("QuataTia", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	public static extern int* ha(std.NativeSlot* p0, uint p1);
+
+	[DllImport("QuataTia", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[return: MarshalAs(UnmanagedType.U1)]
+	public static extern bool hk();
+
+	[DllImport("QuataTia", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[return: MarshalAs(UnmanagedType.U1)]
+	public static extern bool hl();
+
+	[DllImport("QuataTia", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	public static extern void hn();
+
+	[DllImport("QuataTia", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	public static extern void _app_exit_callback();
+
+	[DllImport("QuataTia", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	public static extern void _exit_callback();
+
+	[DllImport("QuataTia", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	public static extern void ie();
+
+	[DllImport("QuataTia", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	public static extern void ib(b.LanguageSupport* p0);
+
+	[DllImport("QuataTia", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	public static extern int _atexit_m_appdomain(delegate*<void> p0);
+
+	[DllImport("QuataTia", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	public static extern void iv();
+
+	[DllImport("QuataTia", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	[return: MarshalAs(UnmanagedType.U1)]
+	public static extern bool it();
+
+	[DllImport("QuataTia", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+	public static extern void ir();
 
 	internal static sbyte* GetExceptionMessage(std.logic_error* exception)
 	{
@@ -920,4 +1007,16 @@ internal unsafe partial class Module1
 		return (delegate*<void*>)(uint)(functionPointer.ToPointer());
 	}
 }
+}
+
+namespace b
+{
+	internal struct LanguageSupport { public int handle; }
+	internal struct NativeHandleCell { public int handle; }
+	internal struct GcHandleValue { public int handle; }
+	internal static class Progress
+	{
+		internal enum State { NotStarted, Started, Initialized }
+	}
+	internal static class ThisModule { }
 }
