@@ -183,11 +183,33 @@ namespace QuataTia.AVT.Tests
                 pTabs.SelectedIndex = 1;
                 ListView pThumbnails = Field<ListView>(pPlugin.ReportControl, "m_ThumbnailView");
                 Assert.Equal(2, pThumbnails.Items.Count);
+                // The manual capture's thumbnail shows the water of slice 2 through the window.
+                Bitmap pThumbnail = (Bitmap)Field<ImageList>(pPlugin.ReportControl, "m_ThumbnailImages").Images[1];
+                Assert.Equal(Color.FromArgb(102, 102, 102).ToArgb(), pThumbnail.GetPixel(48, 48).ToArgb());
                 pThumbnails.Items[0].Selected = true;
                 Raise(pThumbnails, "OnClick", EventArgs.Empty);
 
                 Assert.Equal(0, pTabs.SelectedIndex);
                 Assert.Equal(6u, pPlugin.ViewController.SliceIndex);
+            }
+        }
+
+        [Fact]
+        public void ReportBoxesFollowTheReportAndTypedTextGoesIntoIt()
+        {
+            using (Form pForm = new Form())
+            {
+                CalciumScoringPlugin pPlugin = Start(pForm);
+                TextBox pDescription = Field<TextBox>(pPlugin.ReportControl, "m_DescriptionBox");
+
+                Mark(pPlugin, 1, 6, 42, 26);
+                Mark(pPlugin, 0, 3, 18, 18);
+                Field<TextBox>(pPlugin.ReportControl, "m_NoteBox").Text = "Follow up in a year";
+
+                // The default description follows the scores: 36 + 8.
+                Assert.Equal(pPlugin.ReportManager.DescriptionText, pDescription.Text);
+                Assert.Contains("44", pDescription.Text);
+                Assert.Equal("Follow up in a year", pPlugin.ReportManager.NoteText);
             }
         }
 

@@ -24,8 +24,7 @@ namespace QuataTia.AVT.Tests
             pComponent.AddController(pController);
             pComponent.Initialize();
             pComponent.SetData(Phantom.Load());
-            // Phantom.ToView maps image pixels onto a 1000 x 1000 view.
-            pController.CalciumScoringViewControl.Size = new Size(1000, 1000);
+            pController.CalciumScoringViewControl.Size = new Size(640, 640);
             return pController;
         }
 
@@ -157,13 +156,14 @@ namespace QuataTia.AVT.Tests
             Click(pController, s_Spots[2], true);
             Color pLad = pController.VesselManager.GetVessel(1).Color;
 
-            // Spot 2 covers rows 24..29 of 64; the 256-pixel capture shows each pixel 4 x 4. It is
-            // read twice: each read must come out the same way up.
+            // Spot 2 covers columns 40..45 and rows 24..29 of 64, that is pixels 160..183 and rows
+            // 96..119 of the 256-pixel capture; the same rows counted from the bottom are water.
+            // Each read must come out the same way up.
             for (int i = 0; i < 2; i++)
             {
                 Bitmap pImage = (Bitmap)pController.ReportManager.GetAutoCaptureImage(0).Image;
-                Assert.Equal(pLad.ToArgb(), pImage.GetPixel(43 * 4, 27 * 4).ToArgb());
-                Assert.NotEqual(pLad.ToArgb(), pImage.GetPixel(43 * 4, (63 - 27) * 4).ToArgb());
+                Assert.Equal(pLad.ToArgb(), pImage.GetPixel(170, 108).ToArgb());
+                Assert.NotEqual(pLad.ToArgb(), pImage.GetPixel(170, 255 - 108).ToArgb());
             }
         }
 

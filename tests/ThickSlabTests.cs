@@ -8,16 +8,8 @@ using Xunit;
 
 namespace QuataTia.AVT.Tests
 {
-    // The cinematic timer fires only while this thread pumps messages: keep other WinForms tests
-    // off the message loop meanwhile.
-    [CollectionDefinition("ThickSlab", DisableParallelization = true)]
-    public class ThickSlabCollection
-    {
-    }
-
     // The phantom has 12 slices 3 mm apart; slab k of thickness 6 mm every 3 mm holds slices k and
     // k + 1. Pixel (18,18) is 250 HU on slices 3 and 4 and water (0 HU) on the others.
-    [Collection("ThickSlab")]
     public class ThickSlabTests
     {
         private static ThickSlabViewController Start(out Component pComponent)
@@ -124,6 +116,8 @@ namespace QuataTia.AVT.Tests
             Phantom.Wheel(pController.AcquisitionView, 11);
 
             // From the last slice the steps wrap to slice 0 and run on to slice 3, where the spot is.
+            // Mono keeps a timer only on a thread that has its message queue, as the program's has.
+            Application.DoEvents();
             pController.CinematicMode = true;
             Stopwatch pWatch = Stopwatch.StartNew();
             while (Shade(pController.AcquisitionView, 18.5, 18.5) != 255 && pWatch.ElapsedMilliseconds < 5000)

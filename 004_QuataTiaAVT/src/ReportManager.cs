@@ -108,7 +108,7 @@ namespace QuataTia.AVT
                         nPad0 = (4 - nPad);
                     int nStride = nWidth + nPad0;
                     capture = new ReportImageCapture();
-                    capture.Image = new Bitmap(pCapture->nWidth, pCapture->nHeight, nStride, PixelFormat.Format24bppRgb, new IntPtr(pCapture->buffer));
+                    capture.Image = CopyCaptureImage(pCapture, nStride);
                     // Rotating 180 degrees and then flipping horizontally amounts to a vertical
                     // flip. The rows come out in reverse order, and each row keeps its
                     // left-to-right order.
@@ -145,7 +145,7 @@ namespace QuataTia.AVT
                         nPad0 = (4 - nPad);
                     int nStride = nWidth + nPad0;
                     capture = new ReportImageCapture();
-                    capture.Image = new Bitmap(pCapture->nWidth, pCapture->nHeight, nStride, PixelFormat.Format24bppRgb, new IntPtr(pCapture->buffer));
+                    capture.Image = CopyCaptureImage(pCapture, nStride);
                     capture.Image.RotateFlip(RotateFlipType.Rotate180FlipX);
                     capture.Name = new string(NativeMethods.ReportCaptureGetImageName(&pCapture->m_Description));
                     capture.SliceIndex = pCapture->sliceIndex;
@@ -154,6 +154,17 @@ namespace QuataTia.AVT
                 }
             }
             return capture;
+        }
+        // libgdiplus reads a 24-bit Bitmap over outside memory as 32-bit pixels, so the rows are
+        // copied into a Bitmap of its own.
+        private static unsafe Bitmap CopyCaptureImage(QuataTia.ReportImageCapture* pCapture, int nStride)
+        {
+            Bitmap pImage = new Bitmap(pCapture->nWidth, pCapture->nHeight, PixelFormat.Format24bppRgb);
+            BitmapData pData = pImage.LockBits(new Rectangle(0, 0, pImage.Width, pImage.Height), ImageLockMode.WriteOnly, PixelFormat.Format24bppRgb);
+            for (int y = 0; y < pImage.Height; y++)
+                Buffer.MemoryCopy(pCapture->buffer + y * nStride, (byte*)pData.Scan0 + y * pData.Stride, pData.Stride, pCapture->nWidth * 3);
+            pImage.UnlockBits(pData);
+            return pImage;
         }
         public void CaptureCurrentSlice()
         {

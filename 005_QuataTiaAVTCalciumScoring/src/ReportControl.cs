@@ -29,6 +29,12 @@ namespace QuataTia.AVT.CalciumScoring.Components
 
         private ReportManager m_ReportManager;
 
+        /// <summary>
+        /// True while the text boxes are being filled from the report, so that text is not
+        /// written back as if typed.
+        /// </summary>
+        private bool m_bShowingReport;
+
         public ReportControl()
         {
             InitializeComponent();
@@ -187,6 +193,7 @@ namespace QuataTia.AVT.CalciumScoring.Components
             }
             m_ThumbnailView.EndUpdate();
 
+            m_bShowingReport = true;
             if (m_DescriptionBox.Text != (m_ReportManager.DescriptionText ?? ""))
             {
                 m_DescriptionBox.Text = m_ReportManager.DescriptionText;
@@ -195,10 +202,14 @@ namespace QuataTia.AVT.CalciumScoring.Components
             {
                 m_NoteBox.Text = m_ReportManager.NoteText;
             }
+            m_bShowingReport = false;
         }
 
         private void AddThumbnail(ReportImageCapture capture)
         {
+            // The capture's bitmap lies over the report's native buffer, so the thumbnail keeps a
+            // clone with pixels of its own (an image drawn from such a bitmap is blank under Mono).
+            capture.Image = ((Bitmap)capture.Image).Clone(new Rectangle(Point.Empty, capture.Image.Size), capture.Image.PixelFormat);
             m_ThumbnailImages.Images.Add(capture.Image);
             ListViewItem item = new ListViewItem(capture.Name, m_ThumbnailImages.Images.Count - 1);
             item.Tag = capture;
@@ -222,14 +233,24 @@ namespace QuataTia.AVT.CalciumScoring.Components
             }
         }
 
+        /// <summary>
+        /// Only typed text goes into the report; the default description keeps following the scores
+        /// until then.
+        /// </summary>
         private void m_DescriptionBox_TextChanged(object sender, EventArgs e)
         {
-            m_ReportManager.DescriptionText = m_DescriptionBox.Text;
+            if (!m_bShowingReport)
+            {
+                m_ReportManager.DescriptionText = m_DescriptionBox.Text;
+            }
         }
 
         private void m_NoteBox_TextChanged(object sender, EventArgs e)
         {
-            m_ReportManager.NoteText = m_NoteBox.Text;
+            if (!m_bShowingReport)
+            {
+                m_ReportManager.NoteText = m_NoteBox.Text;
+            }
         }
     }
 }

@@ -49,6 +49,7 @@ namespace QuataTia
         public int Slice, Width, Height;
         public string Name;
         public byte[] Pixels;
+        public IntPtr Record;
     }
 
     /// <summary>The report of a calcium-scoring controller.</summary>
@@ -170,14 +171,20 @@ namespace QuataTia
             return c;
         }
 
-        /// <summary>A native record of capture n. Each read gets its own copy, kept for good: the
-        /// wrapper's Bitmap goes on using (and flips in place) the buffer it was handed.</summary>
+        /// <summary>A native record of capture n, valid until the next read of that capture.</summary>
         public static ReportImageCapture* Record(List<CaptureState> list, int n)
         {
             if (n < 0 || n >= list.Count)
                 return null;
             CaptureState c = list[n];
-            var r = (ReportImageCapture*)Marshal.AllocHGlobal(sizeof(ReportImageCapture));
+            var r = (ReportImageCapture*)c.Record;
+            if (r != null)
+            {
+                Marshal.FreeHGlobal((IntPtr)r->buffer);
+                Marshal.FreeHGlobal((IntPtr)r->m_Description.p);
+            }
+            else
+                c.Record = (IntPtr)(r = (ReportImageCapture*)Marshal.AllocHGlobal(sizeof(ReportImageCapture)));
             *r = new ReportImageCapture { nWidth = c.Width, nHeight = c.Height, sliceIndex = c.Slice, captureIndex = n };
             r->buffer = (byte*)Marshal.AllocHGlobal(c.Pixels.Length);
             Marshal.Copy(c.Pixels, 0, (IntPtr)r->buffer, c.Pixels.Length);
