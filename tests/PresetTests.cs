@@ -17,8 +17,12 @@ namespace QuataTia.AVT.Tests
             Single3DControl pControl = new Single3DControl(new Component());
             pControl.SetData(Phantom.Load());
             Call(pControl, "OnLoad", EventArgs.Empty);
-            // the views as Phantom maps them (the panels scale them when they are added)
-            pControl.ViewController.Single3DViewControl.Size = pControl.PresetViewController.HistogramView.Size = new Size(1000, 1000);
+            // the views at the size Phantom maps, out of the panels they fill
+            foreach (ViewControl pView in new[] { pControl.ViewController.Single3DViewControl, pControl.PresetViewController.HistogramView })
+            {
+                pView.Dock = DockStyle.None;
+                pView.Size = new Size(640, 640);
+            }
             return pControl;
         }
 
@@ -45,10 +49,10 @@ namespace QuataTia.AVT.Tests
             int nPresets = 0, nPreset = 0;
             pControl.PresetViewController.PresetsChangedEvent += () => nPresets++;
             pControl.PresetViewController.PresetChangedEvent += () => nPreset++;
-            Color oColor = Phantom.Paint(pControl.ViewController.Single3DViewControl).GetPixel(500, 500);
+            Color oColor = Phantom.Paint(pControl.ViewController.Single3DViewControl).GetPixel(Phantom.ToView(32), Phantom.ToView(32));
 
             Click(pControl, "toolStripButtonMIPMode");
-            Color oMip = Phantom.Paint(pControl.ViewController.Single3DViewControl).GetPixel(500, 500);
+            Color oMip = Phantom.Paint(pControl.ViewController.Single3DViewControl).GetPixel(Phantom.ToView(32), Phantom.ToView(32));
 
             Assert.Equal(new[] { 1, 1 }, new[] { nPresets, nPreset });
             Assert.Equal(0, pControl.PresetViewController.GetActivePreset());

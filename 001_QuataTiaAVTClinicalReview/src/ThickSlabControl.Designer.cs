@@ -156,6 +156,7 @@ namespace QuataTia.AVT.ClinicalReview
             0,
             0,
             0});
+            this.numericUpDownThickness.MinimumSize = new System.Drawing.Size(60, 0);
             this.numericUpDownThickness.Name = "numericUpDownThickness";
             this.numericUpDownThickness.Size = new System.Drawing.Size(60, 20);
             this.numericUpDownThickness.Value = new decimal(new int[] {
@@ -196,6 +197,7 @@ namespace QuataTia.AVT.ClinicalReview
             0,
             0,
             0});
+            this.numericUpDownFPS.MinimumSize = new System.Drawing.Size(45, 0);
             this.numericUpDownFPS.Name = "numericUpDownFPS";
             this.numericUpDownFPS.Size = new System.Drawing.Size(45, 20);
             this.numericUpDownFPS.Value = new decimal(new int[] {

@@ -20,6 +20,9 @@ namespace QuataTia.AVT
             CSI.View.SetRenderCallback(m_pView, Marshal.GetFunctionPointerForDelegate(m_RenderCallback));
             CSI.View.SetCursorCallback(m_pView, Marshal.GetFunctionPointerForDelegate(m_CursorCallback));
             CSI.View.Resize(m_pView, Width, Height);
+
+            // The hosting controls add the view to a panel that it fills.
+            Dock = DockStyle.Fill;
         }
 
         private unsafe void CleanUp()

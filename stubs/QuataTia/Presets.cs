@@ -517,7 +517,6 @@ namespace QuataTia
             double sz = Volume.SpacingZ;
             if (LinearUnit == 2) sx = sy = sz = 1;
             double dx = (b.X - a.X) * sx, dy = (b.Y - a.Y) * sy, dz = (DepthAt(b, w, h) - DepthAt(a, w, h)) * sz;
-            Console.Error.WriteLine("DBG " + v.Width + "x" + v.Height + " " + a + " " + b + " " + DepthAt(a, w, h) + " " + DepthAt(b, w, h) + " " + LinearUnit);
             RaiseLine(6, (float)Math.Sqrt(dx * dx + dy * dy + dz * dz));
         }
 
