@@ -36,7 +36,8 @@ namespace QuataTia.AVT.Components
             m_LineButton.Checked = true;
             m_ROIButton = new ToolStripButton("ROI", null, OnToolClick);
             m_ROIButton.Tag = AnnotationType.ROI;
-            m_Palette = new ToolStrip(m_PointButton, m_LineButton, m_ROIButton);
+            m_Palette = new ToolStrip();
+            m_Palette.Items.AddRange(new ToolStripItem[] { m_PointButton, m_LineButton, m_ROIButton });
             m_Palette.GripStyle = ToolStripGripStyle.Hidden;
 
             m_PointResult = NewResultLabel("Point: -", 30);
