@@ -1,8 +1,8 @@
 /*
  * Exposes the vessels of a native vessel manager held in m_this. Counts and selection go straight
  * to native calls, and each vessel pointer that is found is wrapped in a new Vessel, or null when
- * the native side returns none. Listeners hear of changes only when a caller invokes
- * OnVesselsChanged.
+ * the native side returns none. Listeners hear of changes through OnVesselsChanged, which the
+ * native manager calls after each change.
  */
 using System;
 using System.Runtime.InteropServices;
