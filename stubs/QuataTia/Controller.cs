@@ -459,6 +459,5 @@ namespace QuataTia
         public static float GetWindowCenter(Single2DViewController* p) { return Slice(p).WC; }
         public static void SetWindowCenter(Single2DViewController* p, float v) { Slice(p).SetWindow(Slice(p).WW, v); }
         public static void SetWindowLevelCallback(void* p, IntPtr fn) { ViewController.State(p).WindowLevelCb = fn; }
-        public static void SetSliceCallback(void* p, IntPtr fn) { Slice(p).SliceCb = fn; }
     }
 }
