@@ -19,11 +19,7 @@ namespace QuataTia.AVT.Tests
 
         private static CalciumScoringViewController Start(out Component pComponent)
         {
-            pComponent = new Component();
-            CalciumScoringViewController pController = new CalciumScoringViewController();
-            pComponent.AddController(pController);
-            pComponent.Initialize();
-            pComponent.SetData(Phantom.Load());
+            CalciumScoringViewController pController = Phantom.Start(new CalciumScoringViewController(), out pComponent);
             pController.CalciumScoringViewControl.Size = new Size(640, 640);
             return pController;
         }

@@ -14,11 +14,7 @@ namespace QuataTia.AVT.Tests
     {
         private static ThickSlabViewController Start(out Component pComponent)
         {
-            pComponent = new Component();
-            ThickSlabViewController pController = new ThickSlabViewController();
-            pComponent.AddController(pController);
-            pComponent.Initialize();
-            pComponent.SetData(Phantom.Load());
+            ThickSlabViewController pController = Phantom.Start(new ThickSlabViewController(), out pComponent);
             pController.AcquisitionView.Size = pController.ThickSlabView.Size = new Size(256, 256);
             return pController;
         }

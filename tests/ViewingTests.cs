@@ -26,6 +26,16 @@ namespace QuataTia.AVT.Tests
             return new ImageLoader().Load(Folder);
         }
 
+        /// <summary>The controller on a new component showing the phantom, as a host joins them.</summary>
+        public static T Start<T>(T pController, out Component pComponent) where T : ViewController
+        {
+            pComponent = new Component();
+            pComponent.AddController(pController);
+            pComponent.Initialize();
+            pComponent.SetData(Load());
+            return pController;
+        }
+
         // A 640 x 640 view shows the 64 x 64 image at 10 view pixels per image pixel.
         public static int ToView(double dImagePixel)
         {
@@ -66,11 +76,7 @@ namespace QuataTia.AVT.Tests
     {
         private static Single2DViewController Start2D(out Component pComponent)
         {
-            pComponent = new Component();
-            Single2DViewController pController = new Single2DViewController();
-            pComponent.AddController(pController);
-            pComponent.Initialize();
-            pComponent.SetData(Phantom.Load());
+            Single2DViewController pController = Phantom.Start(new Single2DViewController(), out pComponent);
             pController.Single2DViewControl.Size = new Size(640, 640);
             return pController;
         }
