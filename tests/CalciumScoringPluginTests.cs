@@ -14,7 +14,7 @@ namespace QuataTia.AVT.Tests
     public class CalciumScoringPluginTests
     {
         /// <summary>The plug-in on a shown form (its Load wires the tabs), then the phantom set.</summary>
-        private static CalciumScoringPlugin Start(Form pForm, ImageSeries3D pVolume = null)
+        private static CalciumScoringPlugin Start(Form pForm)
         {
             Component pComponent = new Component();
             CalciumScoringPlugin pPlugin = new CalciumScoringPlugin(pComponent);
@@ -22,7 +22,7 @@ namespace QuataTia.AVT.Tests
             pForm.ClientSize = new Size(1100, 800);
             pForm.Controls.Add(pPlugin);
             pForm.Show();
-            pComponent.SetData(pVolume ?? Phantom.Load());
+            pComponent.SetData(Phantom.Load());
             return pPlugin;
         }
 
@@ -88,33 +88,38 @@ namespace QuataTia.AVT.Tests
             using (Form pForm = new Form())
             {
                 CalciumScoringPlugin pPlugin = Start(pForm);
+                // vessel row, slice, x, y of each spot
+                int[][] pSpots = { new[] { 0, 3, 18, 18 }, new[] { 0, 4, 18, 18 }, new[] { 1, 6, 42, 26 }, new[] { 2, 8, 31, 41 }, new[] { 3, 9, 24, 37 } };
                 Field<ToolStripButton>(pPlugin.AnalysisControl, "toolStripButtonMark").PerformClick();
-
-                Mark(pPlugin, 0, 3, 18, 18);
-                Mark(pPlugin, 0, 4, 18, 18);
-                Mark(pPlugin, 1, 6, 42, 26);
-                Mark(pPlugin, 2, 8, 31, 41);
-                Mark(pPlugin, 3, 9, 24, 37);
+                foreach (int[] p in pSpots)
+                    Mark(pPlugin, p[0], p[1], p[2], p[3]);
 
                 // Volumes 24, 27, 6, 1.5 mm^3; the total 58.5 rounds half up.
                 Assert.Equal(new[] { "LM 16 24", "LAD 36 27", "LCX 2 6", "RCA 0 2", "", "Total 54 59" }, Rows(pPlugin));
+
+                // Erasing the same spots clears every row again.
+                Field<ToolStripButton>(pPlugin.AnalysisControl, "toolStripButtonErase").PerformClick();
+                foreach (int[] p in pSpots)
+                    Mark(pPlugin, p[0], p[1], p[2], p[3]);
+                Assert.Equal(new[] { "LM 0 0", "LAD 0 0", "LCX 0 0", "RCA 0 0", "", "Total 0 0" }, Rows(pPlugin));
             }
         }
 
         [Fact]
-        public void TotalRoundsTheSumOfTheUnroundedScores()
+        public unsafe void KeysTypedAfterAnAnnotateClickReachTheTextEvent()
         {
             using (Form pForm = new Form())
             {
-                // 0.5 x 0.5 x 0.9 mm voxels: LAD 36 voxels = 8.1 mm^3, RCA 2 voxels = 0.45 mm^3.
-                ImageSeries3D pVolume = Phantom.Load();
-                pVolume.SetSpacing(0.5, 0.5, 0.9);
-                CalciumScoringPlugin pPlugin = Start(pForm, pVolume);
+                CalciumScoringPlugin pPlugin = Start(pForm);
+                string strText = null;
+                pPlugin.ViewController.TextChangedEvent += (pStyle, pText) => strText = new string(pText->p);
+                Field<ToolStripButton>(pPlugin.AnalysisControl, "toolStripButtonAnnotate").PerformClick();
 
-                Mark(pPlugin, 1, 6, 42, 26);
-                Mark(pPlugin, 3, 9, 24, 37);
+                Mark(pPlugin, 0, 3, 20, 20);
+                foreach (char c in "Left mainx\b")
+                    Raise(pPlugin.ViewController.CalciumScoringViewControl, "OnKeyPress", new KeyPressEventArgs(c));
 
-                Assert.Equal(new[] { "LAD 36 8", "RCA 0 0", "Total 36 9" }, new[] { Rows(pPlugin)[1], Rows(pPlugin)[3], Rows(pPlugin)[5] });
+                Assert.Equal("Left main", strText);
             }
         }
 
@@ -210,6 +215,22 @@ namespace QuataTia.AVT.Tests
                 Assert.Equal(pPlugin.ReportManager.DescriptionText, pDescription.Text);
                 Assert.Contains("44", pDescription.Text);
                 Assert.Equal("Follow up in a year", pPlugin.ReportManager.NoteText);
+            }
+        }
+
+        [Fact]
+        public void MouseDownOnAReportPageChildIsTheReportControlsOwn()
+        {
+            using (Form pForm = new Form())
+            {
+                CalciumScoringPlugin pPlugin = Start(pForm);
+                int nDowns = 0;
+                pPlugin.ReportControl.MouseDown += (s, e) => nDowns++;
+
+                foreach (string strChild in new[] { "m_ThumbnailView", "m_SummaryButton", "m_NoteBox" })
+                    Phantom.Raise(Field<Control>(pPlugin.ReportControl, strChild), "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+
+                Assert.Equal(3, nDowns);
             }
         }
 

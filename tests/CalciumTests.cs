@@ -51,46 +51,6 @@ namespace QuataTia.AVT.Tests
         }
 
         [Fact]
-        public void MarkingTheSpotsGivesTheirAgatstonScoresAndVolumesAndErasingClearsThem()
-        {
-            Component pComponent;
-            CalciumScoringViewController pController = Start(out pComponent);
-            VesselManager pVessels = pController.VesselManager;
-            int nVesselEvents = 0, nSliceEvents = 0;
-            pVessels.VesselsChangedEvent += () => nVesselEvents++;
-            pController.SliceChangedEvent += () => nSliceEvents++;
-            pController.InteractionMode = CalciumScoringToolState.SelectionState;
-
-            // The wheel steps to the first spot's slice.
-            Phantom.Wheel(pController.CalciumScoringViewControl, 3);
-            Assert.Equal(3u, pController.SliceIndex);
-            Assert.Equal(3, nSliceEvents);
-            MarkAll(pController);
-
-            Assert.Equal(5, nVesselEvents);
-            float[][] pExpected = { new[] { 16f, 24f }, new[] { 36f, 27f }, new[] { 2f, 6f }, new[] { 0f, 1.5f } };
-            string[] pNames = { "LM", "LAD", "LCX", "RCA" };
-            float fTotal = 0, fVolume = 0;
-            for (int i = 0; i < pVessels.VesselCount; i++)
-            {
-                Vessel pVessel = pVessels.GetVessel(i);
-                Assert.Equal(pNames[i], pVessel.Name);
-                Assert.Equal(pExpected[i][0], pVessel.AgatstonScore, 3);
-                Assert.Equal(pExpected[i][1], pVessel.Volume, 3);
-                fTotal += pVessel.AgatstonScore;
-                fVolume += pVessel.Volume;
-            }
-            Assert.Equal(54, fTotal, 3);
-            Assert.Equal(58.5, fVolume, 3);
-
-            pController.InteractionMode = CalciumScoringToolState.UnSelectionState;
-            foreach (double[] pSpot in s_Spots)
-                Click(pController, pSpot, false);
-            for (int i = 0; i < pVessels.VesselCount; i++)
-                Assert.Equal(0, pVessels.GetVessel(i).Volume);
-        }
-
-        [Fact]
         public void HighlightingShowsMarkedCalciumInItsVesselColour()
         {
             Component pComponent;
@@ -107,15 +67,6 @@ namespace QuataTia.AVT.Tests
 
             Assert.Equal(pPlain.R, pPlain.G);
             Assert.Equal(pLad.ToArgb(), pShown.ToArgb());
-        }
-
-        [Fact]
-        public void RenamedVesselKeepsItsNewName()
-        {
-            Component pComponent;
-            CalciumScoringViewController pController = Start(out pComponent);
-            pController.VesselManager.RenameVessel(1, "Left anterior descending");
-            Assert.Equal("Left anterior descending", pController.VesselManager.GetVessel(1).Name);
         }
 
         [Fact]

@@ -134,11 +134,12 @@ namespace QuataTia.AVT.Tests
                 ThickSlabViewController pSlab = pControl.ViewController;
 
                 Field<ToolStripComboBox>(pControl, "toolStripComboBoxRenderMode").SelectedIndex = 2;
-                pSlab.SlabThickness = 12;
+                pSlab.SlabThickness = 0.5f;
+                pSlab.CinematicFPS = 100;
                 Click(pControl, "tbrPlay");
 
                 Assert.Equal(ThickSlabViewController.SlabRenderMode.Mean, pSlab.RenderMode);
-                Assert.Equal(12m, Field<NumericUpDown>(pControl, "numericUpDownThickness").Value);
+                Assert.Equal(new[] { 0.5m, 100m }, new[] { Field<NumericUpDown>(pControl, "numericUpDownThickness").Value, Field<NumericUpDown>(pControl, "numericUpDownFPS").Value });
                 Assert.True(pSlab.CinematicMode);
                 Assert.Equal("Stop", Field<ToolStripButton>(pControl, "tbrPlay").Text);
                 pSlab.CinematicMode = false;

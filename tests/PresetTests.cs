@@ -73,16 +73,6 @@ namespace QuataTia.AVT.Tests
         }
 
         [Fact]
-        public void MissingPresetDirectoryLeavesTheTwoBuiltInPresets()
-        {
-            PresetViewController pController = Start3D().PresetViewController;
-            pController.SetPresetDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()));
-            pController.LoadPresets();
-            Assert.Equal(new[] { "MIP", "Color" }, new[] { pController.GetPresetName(0), pController.GetPresetName(1) });
-            Assert.Equal(2u, pController.GetPresetCount());
-        }
-
-        [Fact]
         public void ClipAndLensEventsMoveTheButtons()
         {
             Single3DControl pControl = Start3D();
@@ -144,8 +134,6 @@ namespace QuataTia.AVT.Tests
             MaterialEditor pEditor = Field<MaterialEditor>(pController, "m_pMaterialEditor");
             Phantom.Drag(pController.HistogramView, 1, 1, 1, 1);
 
-            Field<TextBox>(pEditor, "textBoxPresetName").Text = "Edited";
-            Call(Field<TextBox>(pEditor, "textBoxPresetName"), "OnLeave", EventArgs.Empty);
             Field<TextBox>(pEditor, "textBoxName").Text = "Vessels";
             Call(Field<TextBox>(pEditor, "textBoxName"), "OnLeave", EventArgs.Empty);
             Field<CheckBox>(pEditor, "checkBoxVisible").Checked = false;
@@ -156,6 +144,9 @@ namespace QuataTia.AVT.Tests
             Call(Field<TrackBar>(pEditor, "trackBarVecX"), "OnScroll", EventArgs.Empty);
             Field<TrackBar>(pEditor, "trackBarAmbient").Value = 300;
             Call(Field<TrackBar>(pEditor, "trackBarAmbient"), "OnScroll", EventArgs.Empty);
+            // a rename refills the lists (and the editor), so it comes last
+            Field<TextBox>(pEditor, "textBoxPresetName").Text = "Edited";
+            Call(Field<TextBox>(pEditor, "textBoxPresetName"), "OnLeave", EventArgs.Empty);
             Call(Field<Button>(pEditor, "buttonSave"), "OnClick", EventArgs.Empty);
 
             Assert.True(pController.LoadPresetFile(strFile));

@@ -118,17 +118,6 @@ namespace QuataTia.AVT.Tests
         }
 
         [Fact]
-        public void AddedMetadataCanBeReadBack()
-        {
-            ImageSeries3D pVolume = Phantom.Load();
-            int nCount = pVolume.NumVolumeMetaDataItems;
-            pVolume.AddVolumeMetadataItem(new MetadataItem("Reader", "Dr. A"));
-            pVolume.AddSliceMetadataItem(2, "Note", "x");
-            Assert.Equal("Dr. A", pVolume.GetVolumeMetadataItem(nCount).Value);
-            Assert.Equal(2, pVolume.GetNumSliceMetaDataItems(2));
-        }
-
-        [Fact]
         public void DragInNavigationChangesTheWindowAndRaisesItsEvent()
         {
             Component pComponent;

@@ -150,7 +150,7 @@ namespace QuataTia.AVT.ClinicalReview
             1,
             0,
             0,
-            0});
+            65536});
             this.numericUpDownThickness.Maximum = new decimal(new int[] {
             500,
             0,
@@ -187,13 +187,14 @@ namespace QuataTia.AVT.ClinicalReview
             //
             // numericUpDownFPS
             //
+            this.numericUpDownFPS.DecimalPlaces = 1;
             this.numericUpDownFPS.Minimum = new decimal(new int[] {
             1,
             0,
             0,
-            0});
+            65536});
             this.numericUpDownFPS.Maximum = new decimal(new int[] {
-            60,
+            1000,
             0,
             0,
             0});

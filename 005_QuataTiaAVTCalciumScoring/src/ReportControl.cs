@@ -39,6 +39,20 @@ namespace QuataTia.AVT.CalciumScoring.Components
         {
             InitializeComponent();
             m_ThumbnailView.ListViewItemSorter = new ListViewItemSorter();
+            ForwardMouseDown(this);
+        }
+
+        /// <summary>
+        /// A mouse-down on any child control raises this control's own MouseDown, which the
+        /// child controls filling the page would otherwise keep from it.
+        /// </summary>
+        private void ForwardMouseDown(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                child.MouseDown += (sender, e) => OnMouseDown(e);
+                ForwardMouseDown(child);
+            }
         }
 
         /// <summary>
@@ -207,9 +221,6 @@ namespace QuataTia.AVT.CalciumScoring.Components
 
         private void AddThumbnail(ReportImageCapture capture)
         {
-            // The capture's bitmap lies over the report's native buffer, so the thumbnail keeps a
-            // clone with pixels of its own (an image drawn from such a bitmap is blank under Mono).
-            capture.Image = ((Bitmap)capture.Image).Clone(new Rectangle(Point.Empty, capture.Image.Size), capture.Image.PixelFormat);
             m_ThumbnailImages.Images.Add(capture.Image);
             ListViewItem item = new ListViewItem(capture.Name, m_ThumbnailImages.Images.Count - 1);
             item.Tag = capture;

@@ -63,6 +63,14 @@ namespace QuataTia
         public int Font = 6;
     }
 
+    /// <summary>A finished annotation: its type, the slice it was made on, its image points and text.</summary>
+    public class AnnotationState
+    {
+        public int Type, Slice;
+        public List<PointF> Points = new List<PointF>();
+        public string Text = "";
+    }
+
     /// <summary>State of a native view controller; subclasses draw and interact.</summary>
     public unsafe class ControllerState
     {
@@ -79,6 +87,7 @@ namespace QuataTia
         public bool HasTool(int n) { return Tools.Contains(n); }
         public virtual void Render(ViewState v, Graphics g) { }
         public virtual void Mouse(ViewState v, int kind, int x, int y, int arg, int modifiers) { }
+        public virtual void Key(ViewState v, int ch) { }
         public virtual void OnData() { RenderAll(); }
         public virtual string MetaValue(string key, int view, string format) { return null; }
 
@@ -153,6 +162,7 @@ namespace QuataTia
             NativeString s = new NativeString();
             ImageSeries3D.Assign(&s, text);
             ((delegate* unmanaged[Cdecl]<void*, NativeString*, void>)TextCb)(Style(2), &s);
+            System.Runtime.InteropServices.Marshal.FreeHGlobal((IntPtr)s.p);
         }
 
         public void RaiseFreehand()
@@ -260,6 +270,8 @@ namespace QuataTia
         public int MeasureTool = 1;             // tool number that means "measure" for this controller
         protected int DownX, DownY, LastX, LastY;
         protected bool Dragging;
+        protected List<Point> Path = new List<Point>();
+        AnnotationState m_Typing;
 
         public override void OnData()
         {
@@ -350,10 +362,44 @@ namespace QuataTia
                             g.DrawEllipse(pen, Math.Min(DownX, LastX), Math.Min(DownY, LastY), Math.Abs(LastX - DownX), Math.Abs(LastY - DownY));
                         else if (AnnotationType == 5 || AnnotationType == 6)
                             g.DrawLine(pen, DownX, DownY, LastX, LastY);
+                        else if (AnnotationType == 3 && Path.Count > 1)
+                            g.DrawLines(pen, Path.ToArray());
                     }
                 }
+                DrawAnnotations(v, g, Fit(v, w, h, sx, sy), w, h);
             }
             DrawMeta(v, g);
+        }
+
+        /// <summary>Draws the finished annotations of the current slice.</summary>
+        void DrawAnnotations(ViewState v, Graphics g, RectangleF r, int w, int h)
+        {
+            using (var pen = new Pen(Color.Yellow))
+            using (var font = new Font("DejaVu Sans", 9f))
+            {
+                foreach (AnnotationState a in v.Annotations.Where(a => a.Slice == Slice))
+                {
+                    PointF[] pts = a.Points.Select(p => new PointF(r.X + p.X * r.Width / w, r.Y + p.Y * r.Height / h)).ToArray();
+                    if (pts.Length > 1)
+                        g.DrawLines(pen, pts);
+                    g.DrawString(a.Text, font, Brushes.Yellow, pts[pts.Length - 1]);
+                }
+            }
+        }
+
+        /// <summary>Typed characters go to the last text annotation; Backspace takes one off.</summary>
+        public override void Key(ViewState v, int ch)
+        {
+            if (m_Typing == null || !Measuring || AnnotationType != 2)
+                return;
+            if (ch == 8)
+                m_Typing.Text = m_Typing.Text.Length == 0 ? "" : m_Typing.Text.Substring(0, m_Typing.Text.Length - 1);
+            else if (ch >= 32)
+                m_Typing.Text += (char)ch;
+            else
+                return;
+            RenderAll();
+            RaiseText(m_Typing.Text);
         }
 
         public override string MetaValue(string key, int view, string format)
@@ -375,13 +421,18 @@ namespace QuataTia
             {
                 case 0:
                     DownX = LastX = x; DownY = LastY = y; Dragging = true;
+                    Path = new List<Point> { new Point(x, y) };
                     if (!Measuring) v.SetCursor(CSI.Cursor.WindowLevel);
                     break;
                 case 1:
                     if (Dragging && !Measuring)
                         SetWindow(WW + (x - LastX) * 2, WC + (y - LastY) * 2);
                     LastX = x; LastY = y;
-                    if (Dragging) RenderAll();
+                    if (Dragging)
+                    {
+                        Path.Add(new Point(x, y));
+                        RenderAll();
+                    }
                     break;
                 case 2:
                     if (Dragging && Measuring)
@@ -415,7 +466,7 @@ namespace QuataTia
                 case 6:
                     {
                         double dx = (b.X - a.X) * (LinearUnit == 2 ? 1 : sx), dy = (b.Y - a.Y) * (LinearUnit == 2 ? 1 : sy);
-                        RaiseLine(AnnotationType, (float)Math.Sqrt(dx * dx + dy * dy));
+                        KeepLine(v, a, b, (float)Math.Sqrt(dx * dx + dy * dy));
                         break;
                     }
                 case 7:
@@ -436,12 +487,33 @@ namespace QuataTia
                         break;
                     }
                 case 2:
-                    RaiseText("Text");
+                    m_Typing = Keep(v, 2, b);
+                    RenderAll();
                     break;
                 case 3:
-                    RaiseFreehand();
-                    break;
+                    {
+                        RectangleF r = Fit(v, w, h, sx, sy);
+                        Keep(v, 3, Path.Select(p => new PointF((p.X - r.X) * w / r.Width, (p.Y - r.Y) * h / r.Height)).ToArray());
+                        RaiseFreehand();
+                        break;
+                    }
             }
+        }
+
+        /// <summary>Keeps a finished annotation on the view with the current slice.</summary>
+        protected AnnotationState Keep(ViewState v, int type, params PointF[] points)
+        {
+            var a = new AnnotationState { Type = type, Slice = Slice };
+            a.Points.AddRange(points);
+            v.Annotations.Add(a);
+            return a;
+        }
+
+        /// <summary>Keeps a finished line with its length beside it and raises the line measurement.</summary>
+        protected void KeepLine(ViewState v, PointF a, PointF b, float length)
+        {
+            Keep(v, AnnotationType, a, b).Text = length.ToString("0.0", CultureInfo.InvariantCulture) + (LinearUnit == 2 ? " px" : " mm");
+            RaiseLine(AnnotationType, length);
         }
     }
 

@@ -220,7 +220,10 @@ namespace QuataTia
         {
             var p = new PresetState { FilePath = path };
             MaterialState m = null;
-            foreach (string line in File.ReadAllLines(path))
+            string[] lines = File.ReadAllLines(path);
+            if (!lines.Any(l => l.StartsWith("Name=") || l.StartsWith("Type=")))
+                throw new InvalidDataException(path + " holds no preset");
+            foreach (string line in lines)
             {
                 int eq = line.IndexOf('=');
                 if (eq < 0) continue;
@@ -517,7 +520,7 @@ namespace QuataTia
             double sz = Volume.SpacingZ;
             if (LinearUnit == 2) sx = sy = sz = 1;
             double dx = (b.X - a.X) * sx, dy = (b.Y - a.Y) * sy, dz = (DepthAt(b, w, h) - DepthAt(a, w, h)) * sz;
-            RaiseLine(6, (float)Math.Sqrt(dx * dx + dy * dy + dz * dz));
+            KeepLine(v, a, b, (float)Math.Sqrt(dx * dx + dy * dy + dz * dz));
         }
 
         int DepthAt(PointF p, int w, int h)
@@ -592,7 +595,11 @@ namespace QuataTia
         public static void DestroyPreset(Preset* p) { Destroy(p); }
         public static int GetPresetType(Preset* p) { return P(p).Type; }
         public static sbyte* GetPresetName(Preset* p) { return Str(ref P(p).NameBuffer, P(p).Name); }
-        public static void SetPresetName(Preset* p, sbyte* s) { P(p).Name = new string(s); }
+        public static void SetPresetName(Preset* p, sbyte* s)
+        {
+            P(p).Name = new string(s);
+            if (P(p).Owner != null) Cb.UInt(P(p).Owner.PresetsCb, 0);
+        }
         public static sbyte* GetPresetFilePath(Preset* p) { return Str(ref P(p).FilePathBuffer, P(p).FilePath); }
         public static int GetMaterialCount(Preset* p) { return P(p).Materials.Count; }
         public static bool GetEdgeEnhancement(Preset* p) { return P(p).EdgeEnhancement; }

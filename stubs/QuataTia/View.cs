@@ -1,6 +1,7 @@
 // Stand-in for the native QuataTia engine: a view renders its controller's picture into a
 // 32-bit buffer and passes mouse and key input to that controller.
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Runtime.InteropServices;
@@ -20,6 +21,7 @@ namespace CSI
         public int Index;
         public bool Dirty = true;
         public Cursor Cursor = Cursor.Default;
+        public List<AnnotationState> Annotations = new List<AnnotationState>();
 
         public void Resize(int w, int h)
         {
@@ -130,7 +132,13 @@ namespace CSI
             if (key == 265 || key == 267) Input(p, 3, 0, 0, -120, modifiers);
         }
 
-        public static void KeyPress(View* p, int ch, int modifiers) { }
+        /// <summary>A typed character goes to the view's controller.</summary>
+        public static void KeyPress(View* p, int ch, int modifiers)
+        {
+            ViewState v = S(p);
+            if (v != null && v.Controller != null)
+                v.Controller.Key(v, ch);
+        }
 
         static void Input(View* p, int kind, int x, int y, int arg, int modifiers)
         {
