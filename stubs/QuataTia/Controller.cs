@@ -327,8 +327,13 @@ namespace QuataTia
         {
             int w, h; double sx, sy;
             Image(v.Index, out w, out h, out sx, out sy);
-            RectangleF r = Fit(v, w, h, sx, sy);
-            return new PointF((x - r.X) * w / r.Width, (y - r.Y) * h / r.Height);
+            return ToImage(Fit(v, w, h, sx, sy), w, h, new Point(x, y));
+        }
+
+        /// <summary>Image pixel under a view point, for an image of w x h pixels drawn in r.</summary>
+        public static PointF ToImage(RectangleF r, int w, int h, Point p)
+        {
+            return new PointF((p.X - r.X) * w / r.Width, (p.Y - r.Y) * h / r.Height);
         }
 
         public virtual int Colour(int nIndex, int x, int y, float hu)
@@ -343,6 +348,7 @@ namespace QuataTia
             {
                 int w, h; double sx, sy;
                 float[] img = Image(v.Index, out w, out h, out sx, out sy);
+                RectangleF r = Fit(v, w, h, sx, sy);
                 using (var bmp = new Bitmap(w, h, System.Drawing.Imaging.PixelFormat.Format32bppArgb))
                 {
                     var data = bmp.LockBits(new Rectangle(0, 0, w, h), System.Drawing.Imaging.ImageLockMode.WriteOnly, bmp.PixelFormat);
@@ -352,7 +358,7 @@ namespace QuataTia
                     bmp.UnlockBits(data);
                     g.InterpolationMode = InterpolationMode.NearestNeighbor;
                     g.PixelOffsetMode = PixelOffsetMode.Half;
-                    g.DrawImage(bmp, Fit(v, w, h, sx, sy));
+                    g.DrawImage(bmp, r);
                 }
                 if (Dragging && HasTool(MeasureTool))
                 {
@@ -366,7 +372,7 @@ namespace QuataTia
                             g.DrawLines(pen, Path.ToArray());
                     }
                 }
-                DrawAnnotations(v, g, Fit(v, w, h, sx, sy), w, h);
+                DrawAnnotations(v, g, r, w, h);
             }
             DrawMeta(v, g);
         }
@@ -452,7 +458,8 @@ namespace QuataTia
         {
             int w, h; double sx, sy;
             float[] img = Image(v.Index, out w, out h, out sx, out sy);
-            PointF a = ToImage(v, DownX, DownY), b = ToImage(v, x, y);
+            RectangleF r = Fit(v, w, h, sx, sy);
+            PointF a = ToImage(r, w, h, new Point(DownX, DownY)), b = ToImage(r, w, h, new Point(x, y));
             switch (AnnotationType)
             {
                 case 4:
@@ -491,12 +498,9 @@ namespace QuataTia
                     RenderAll();
                     break;
                 case 3:
-                    {
-                        RectangleF r = Fit(v, w, h, sx, sy);
-                        Keep(v, 3, Path.Select(p => new PointF((p.X - r.X) * w / r.Width, (p.Y - r.Y) * h / r.Height)).ToArray());
-                        RaiseFreehand();
-                        break;
-                    }
+                    Keep(v, 3, Path.Select(p => ToImage(r, w, h, p)).ToArray());
+                    RaiseFreehand();
+                    break;
             }
         }
 

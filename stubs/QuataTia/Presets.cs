@@ -516,7 +516,8 @@ namespace QuataTia
             }
             int w, h; double sx, sy;
             Image(v.Index, out w, out h, out sx, out sy);
-            PointF a = ToImage(v, DownX, DownY), b = ToImage(v, x, y);
+            RectangleF r = Fit(v, w, h, sx, sy);
+            PointF a = ToImage(r, w, h, new Point(DownX, DownY)), b = ToImage(r, w, h, new Point(x, y));
             double sz = Volume.SpacingZ;
             if (LinearUnit == 2) sx = sy = sz = 1;
             double dx = (b.X - a.X) * sx, dy = (b.Y - a.Y) * sy, dz = (DepthAt(b, w, h) - DepthAt(a, w, h)) * sz;
