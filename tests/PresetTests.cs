@@ -162,6 +162,13 @@ namespace QuataTia.AVT.Tests
             pController.SetActivePreset(3);
             pController.SaveCurrentPresetToFile(strCopy);
             Assert.Equal(File.ReadAllText(strFile), File.ReadAllText(strCopy));
+            // a wrapper disposed twice releases its native object once
+            foreach (IDisposable pWrapper in new IDisposable[] { pMaterial.GetNode(0), pMaterial, pPreset })
+            {
+                pWrapper.Dispose();
+                pWrapper.Dispose();
+            }
+            Assert.Equal("Edited", pController.GetPresetName(3));
             Directory.Delete(strDir, true);
         }
     }

@@ -131,6 +131,8 @@ namespace QuataTia.AVT.Tests
             Assert.Equal(1, nEvents);
             Assert.True(pController.WindowWidth > 400);
             Assert.Equal(40, pController.WindowCenter);
+            // a view built through either constructor has the cursors the drag shows
+            Assert.NotNull(new ViewControl(false).GetMouseCursors().WindowLevel);
         }
 
         [Fact]

@@ -226,6 +226,11 @@ namespace QuataTia.AVT.ClinicalReview
                 m_PresetViewController.SetPresetDirectory("c:\\");
             }
 
+            if (reg_key != null)
+            {
+                reg_key.Close();
+            }
+
             // Presets are read only after the directory is set, and the combo box is refilled
             // afterwards so it lists what was just loaded.
             m_PresetViewController.LoadPresets();

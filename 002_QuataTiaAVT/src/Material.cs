@@ -101,13 +101,13 @@ namespace QuataTia.AVT
 
         private void ReleaseMaterial()
         {
-            Module1.ClearMaterialChangedEventHandler(m_pMaterial);
-
             //call the native delete
             if (m_pMaterial != null)
             {
+                Module1.ClearMaterialChangedEventHandler(m_pMaterial);
                 Module1.DestroyMaterial(m_pMaterial);
                 Module1.delete(m_pMaterial);
+                m_pMaterial = null;
             }
         }
 

@@ -39,6 +39,8 @@ namespace QuataTia.AVT
             Signal(false);
             if (m_pPreset != null)
             {
+                m_pPreset.PresetChangedEvent -= new Preset.PresetChangedEventHandler(OnColorPresetChanged);
+                m_pPreset.PresetChangedEvent -= new Preset.PresetChangedEventHandler(OnMipPresetChanged);
                 m_pPreset = null;
             }
 
@@ -137,6 +139,10 @@ namespace QuataTia.AVT
 
             else if ((nFlags & (uint)AVTNotifyFlags.nodeSelection) != 0)
             {
+                if (m_pNode != null)
+                {
+                    m_pNode.NodeChangedEvent -= new MaterialNode.NodeChangedEventHandler(OnMaterialNodeChanged);
+                }
                 m_pNode = null;
                 MaterialNode pNode = m_pMaterial.GetCurrentNode();
                 m_pNode = pNode;
@@ -320,6 +326,7 @@ namespace QuataTia.AVT
                 int nExponent = trackBarSpecularExp.Value;
 
                 m_pPreset.SetLightingCoefficients(fAmbient, fDiffuse, fSpecular, nExponent);
+                RaiseRefreshHistogramEvent(); // FIRE EVENT
             }
         }
 
@@ -361,6 +368,7 @@ namespace QuataTia.AVT
                     string fileName = saveFileDialog.FileName;
                     m_pPresetViewController.SaveCurrentPresetToFile(fileName);
                 }
+                saveFileDialog.Dispose();
             }
 
         }
@@ -377,6 +385,7 @@ namespace QuataTia.AVT
                   string fileName = openFileDialog.FileName;
                   m_pPresetViewController.LoadPresetFile(fileName);
             }
+            openFileDialog.Dispose();
 
         }
 

@@ -96,13 +96,13 @@ namespace QuataTia.AVT
         #region Dispose
         private void ReleaseNode()
         {
-            Module1.ClearNodeChangedEventHandler(m_pNode);
-
             //call the native delete
             if (m_pNode != null)
             {
+                Module1.ClearNodeChangedEventHandler(m_pNode);
                 Module1.DestroyMaterialNode(m_pNode);
                 Module1.delete(m_pNode);
+                m_pNode = null;
             }
         }
 

@@ -142,6 +142,7 @@ namespace QuataTia.AVT
             {
                 Module1.DestroyPreset(m_pPreset);
                 Module1.delete(m_pPreset);
+                m_pPreset = null;
             }
         }
 

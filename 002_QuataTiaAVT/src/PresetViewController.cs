@@ -338,6 +338,10 @@ namespace QuataTia.AVT
                 try
                 {
                     HideMaterialEditor();
+                    if (m_pColorDlg != null)
+                    {
+                        m_pColorDlg.Dispose();
+                    }
                 }
                 finally
                 {

@@ -14,7 +14,7 @@ namespace QuataTia.AVT
     public enum TextSize : int
     {
         Small = 0,
-        Mediume = 0,
+        Mediume = 1,
         Large = 2
     }
 }

@@ -36,12 +36,15 @@ namespace QuataTia.AVT
                 {
                     var pair = it.Current;
 
-                    Bitmap pCursor = new Bitmap(pAssembly.GetManifestResourceStream(pair.Value));
+                    System.IO.Stream pStream = pAssembly.GetManifestResourceStream(pair.Value);
+                    Bitmap pCursor = new Bitmap(pStream);
 
                     Color pTransparent = Color.White;
                     pCursor.MakeTransparent(pTransparent);
 
                     Cursor pCsrCursor = new Cursor(pCursor.GetHicon());
+                    pCursor.Dispose();
+                    pStream.Dispose();
 
                     m_pCursors.Add(pair.Key, pCsrCursor);
                 }

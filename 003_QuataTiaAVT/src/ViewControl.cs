@@ -29,6 +29,8 @@ namespace QuataTia.AVT
 
                 InitView();
 
+                m_pCursors = new MouseCursors();
+
                 fInit = true;
             }
             finally

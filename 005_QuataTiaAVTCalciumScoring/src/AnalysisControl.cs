@@ -69,6 +69,14 @@ namespace QuataTia.AVT.CalciumScoring
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                m_MeasurementDialog.Dispose();
+                m_dlgImageDetails.Dispose();
+                if (m_VesselBitmaps != null)
+                    foreach (Bitmap pBitmap in m_VesselBitmaps)
+                        pBitmap.Dispose();
+            }
             base.Dispose(disposing);
         }
 
@@ -789,6 +797,11 @@ namespace QuataTia.AVT.CalciumScoring
         {
             VesselManager vesselManager = m_ViewController.VesselManager;
 
+            // The image list gets this call's swatches only, so row i shows swatch i.
+            m_VesselColorList.Images.Clear();
+            if (m_VesselBitmaps != null)
+                foreach (Bitmap pBitmap in m_VesselBitmaps)
+                    pBitmap.Dispose();
             m_VesselBitmaps = new Bitmap[vesselManager.VesselCount];
 
             m_VesselView.Items.Clear();
@@ -799,8 +812,8 @@ namespace QuataTia.AVT.CalciumScoring
                 m_VesselBitmaps[i] = new Bitmap(16, 16, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
                 System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(m_VesselBitmaps[i]);
                 g.Clear(vessel.Color);
+                g.Dispose();
 
-                // Swatches are appended to the image list and never removed.
                 m_VesselColorList.Images.Add(m_VesselBitmaps[i]);
 
                 string[] items = new string[3];

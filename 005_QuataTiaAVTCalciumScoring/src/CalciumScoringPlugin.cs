@@ -373,10 +373,10 @@ namespace QuataTia.AVT.CalciumScoring
         {
             // A null stream means the summary PDF could not be generated, so the user gets a
             // message box and nothing is printed.
-            Stream pdf_Stream = m_CalciumScoringViewController.ReportManager.GetReportSummaryAsPDF();
+            using Stream pdf_Stream = m_CalciumScoringViewController.ReportManager.GetReportSummaryAsPDF();
             if (pdf_Stream != null)
             {
-                O2S.Components.PDFRender4NET.PDFFile pdfFile = O2S.Components.PDFRender4NET.PDFFile.Open(pdf_Stream);
+                using O2S.Components.PDFRender4NET.PDFFile pdfFile = O2S.Components.PDFRender4NET.PDFFile.Open(pdf_Stream);
 
                 pdfFile.SerialNumber = "YOUR-PDFRENDER4NET-SERIAL-NUMBER";
 
@@ -388,8 +388,6 @@ namespace QuataTia.AVT.CalciumScoring
                 pdf_printSettings.PageScaling = O2S.Components.PDFRender4NET.Printing.PageScaling.FitToPrinterMargins;
 
                 pdfFile.Print(pdf_printSettings);
-
-                pdfFile.Dispose();
             }
             else
                 MessageBox.Show("Error Generating Report Summary PDF", "Report Summary Error", MessageBoxButtons.OK);
