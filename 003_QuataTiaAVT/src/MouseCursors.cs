@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Drawing;
 
@@ -10,11 +11,13 @@ namespace QuataTia.AVT
     {
         Dictionary<CursorType, Cursor> m_pCursors;
         Dictionary<CursorType, String> m_pCursorFiles;
+        List<IntPtr> m_pIcons;
 
         public MouseCursors()
         {
             m_pCursorFiles = new Dictionary<CursorType, string>();
             m_pCursors = new Dictionary<CursorType, Cursor>();
+            m_pIcons = new List<IntPtr>();
 
             m_pCursorFiles.Add(CursorType.Rotate, "cursor_rotate.bmp");
             m_pCursorFiles.Add(CursorType.ClosedHand, "cursor_closed_hand.bmp");
@@ -42,7 +45,10 @@ namespace QuataTia.AVT
                     Color pTransparent = Color.White;
                     pCursor.MakeTransparent(pTransparent);
 
-                    Cursor pCsrCursor = new Cursor(pCursor.GetHicon());
+                    // The cursor does not own the icon handle; it is destroyed on Dispose.
+                    IntPtr hIcon = pCursor.GetHicon();
+                    m_pIcons.Add(hIcon);
+                    Cursor pCsrCursor = new Cursor(hIcon);
                     pCursor.Dispose();
                     pStream.Dispose();
 
@@ -238,8 +244,14 @@ namespace QuataTia.AVT
 
         #region IDisposable Members
 
+        [DllImport("user32.dll")]
+        static extern bool DestroyIcon(IntPtr hIcon);
+
         protected virtual void Dispose(bool disposing)
         {
+            foreach (IntPtr hIcon in m_pIcons)
+                DestroyIcon(hIcon);
+            m_pIcons.Clear();
         }
 
         public void Dispose()
