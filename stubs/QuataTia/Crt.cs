@@ -1,5 +1,5 @@
 // Stand-in for the C runtime and C++ standard library types that the engine's module glue
-// (004_QuataTiaAVT/src/b/Module1.cs) declares; nothing calls them at run time.
+// (QuataTia.AVT/CrtImplementationDetails/Module1.cs) declares; nothing calls them at run time.
 namespace std
 {
     public struct NativeValue { public int a, b, c, d, e, f, g; }
