@@ -239,14 +239,14 @@ public partial class Component : IDisposable {
     ColorDialog oDialog;
     bool bRetVal = false;
     oDialog = new ColorDialog();
-    Color curColor = Color.FromArgb((int)(*pCol & 0xff), (byte)(((byte*)pCol)[3]),
-      (byte)(((byte*)pCol)[2]), (byte)(((byte*)pCol)[1]));
+    Color curColor = Color.FromArgb((int)(*pCol & 0xff), ((byte*)pCol)[3],
+      ((byte*)pCol)[2], ((byte*)pCol)[1]);
     oDialog.Color = curColor;     
 
     if (oDialog.ShowDialog() == DialogResult.OK)
     {
       *pCol = 0;
-      *pCol |= (UInt32)(oDialog.Color.A);
+      *pCol |= oDialog.Color.A;
       *pCol |= (UInt32)(oDialog.Color.B << 8);
       *pCol |= (UInt32)(oDialog.Color.G << 16);
       *pCol |= (UInt32)(oDialog.Color.R << 24);
