@@ -32,7 +32,6 @@ namespace QuataTia.AVT
             m_pCursorFiles.Add(CursorType.CrossHairRemove, "cursor_crosshair_remove.bmp");
 
             Assembly pAssembly = Assembly.GetExecutingAssembly();
-            var resNames = pAssembly.GetManifestResourceNames();
             using (var it = m_pCursorFiles.GetEnumerator())
             {
                 while (it.MoveNext())
@@ -42,8 +41,7 @@ namespace QuataTia.AVT
                     System.IO.Stream pStream = pAssembly.GetManifestResourceStream(pair.Value);
                     Bitmap pCursor = new Bitmap(pStream);
 
-                    Color pTransparent = Color.White;
-                    pCursor.MakeTransparent(pTransparent);
+                    pCursor.MakeTransparent(Color.White);
 
                     // The cursor does not own the icon handle; it is destroyed on Dispose.
                     IntPtr hIcon = pCursor.GetHicon();

@@ -11,8 +11,7 @@ public class Utils {
     IntPtr pNetCoreStr =  System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(s);
     sbyte* pNetStr= (sbyte*) pNetCoreStr.ToPointer();
     NativeString.Assign(os, pNetStr);
-    IntPtr vIntPtr = new IntPtr(pNetStr);
-    System.Runtime.InteropServices.Marshal.FreeHGlobal(vIntPtr);
+    System.Runtime.InteropServices.Marshal.FreeHGlobal(pNetCoreStr);
   }
 
   public static float ToColor(byte nColor)
