@@ -693,7 +693,7 @@ namespace QuataTia.AVT.CalciumScoring
         {
             SetActiveButton(toolStripButtonFreehand);
             m_ViewController.InteractionMode = CalciumScoringToolState.AnnotationState;
-            // Freehand drawing uses the eSelection annotation type, which OnAnnotationTypeChanged
+            // Freehand drawing uses the Freehand annotation type, which OnAnnotationTypeChanged
             // maps back to this button.
             m_ViewController.SetAnnotationType(AnnotationType.Freehand);
 
@@ -839,8 +839,8 @@ namespace QuataTia.AVT.CalciumScoring
         }
 
         /// <summary>
-        /// Keeps the toolbar in step with an annotation type chosen elsewhere. Angle, distance and
-        /// ellipse types check Measure and show the palette, eSelection checks Freehand, and any
+        /// Keeps the toolbar in step with an annotation type chosen elsewhere. Point, line and
+        /// ROI types check Measure and show the palette, Freehand checks Freehand, and any
         /// other type checks Annotate. The controller's interaction mode is left unchanged.
         /// </summary>
         private void OnAnnotationTypeChanged(AnnotationType eType)
