@@ -52,7 +52,7 @@ namespace QuataTia.AVT.CalciumScoring
         /// Window handle passed to PBActivateInGrid on mouse-down; it stays zero until SetHwnd is
         /// called.
         /// </summary>
-        public IntPtr hwnd = new IntPtr(0);
+        public IntPtr hwnd = IntPtr.Zero;
 
 		/// <summary>
 		/// Required designer variable.
