@@ -101,12 +101,12 @@ namespace QuataTia.AVT
                     // GDI+ starts each 24-bit row on a 4-byte boundary, so the stride is the row's
                     // byte length rounded up to a multiple of 4. Width 101 gives 303 bytes, 303 %
                     // 4 = 3, a pad of 1 and a stride of 304; width 100 gives 300 with no pad.
-                    int nWidth = pCapture->nWidth * 3;
-                    int nPad = nWidth % 4;
-                    int nPad0 = 0;
-                    if (nPad != 0)
-                        nPad0 = (4 - nPad);
-                    int nStride = nWidth + nPad0;
+                    int nRowBytes = pCapture->nWidth * 3;
+                    int nRemainder = nRowBytes % 4;
+                    int nPad = 0;
+                    if (nRemainder != 0)
+                        nPad = (4 - nRemainder);
+                    int nStride = nRowBytes + nPad;
                     capture = new ReportImageCapture();
                     capture.Image = CopyCaptureImage(pCapture, nStride);
                     // Rotating 180 degrees and then flipping horizontally amounts to a vertical
@@ -138,12 +138,12 @@ namespace QuataTia.AVT
                 {
                     // Uses the same stride and flip as automatic captures; only the native lookup
                     // and the ManualCapture series tag differ.
-                    int nWidth = pCapture->nWidth * 3;
-                    int nPad = nWidth % 4;
-                    int nPad0 = 0;
-                    if (nPad != 0)
-                        nPad0 = (4 - nPad);
-                    int nStride = nWidth + nPad0;
+                    int nRowBytes = pCapture->nWidth * 3;
+                    int nRemainder = nRowBytes % 4;
+                    int nPad = 0;
+                    if (nRemainder != 0)
+                        nPad = (4 - nRemainder);
+                    int nStride = nRowBytes + nPad;
                     capture = new ReportImageCapture();
                     capture.Image = CopyCaptureImage(pCapture, nStride);
                     capture.Image.RotateFlip(RotateFlipType.Rotate180FlipX);
