@@ -182,8 +182,7 @@ namespace QuataTia.AVT
                 {
                     // A null native pointer gives a null string, not an empty one.
                     IntPtr pStr = new IntPtr(NativeMethods.ReportGetDescriptionText(m_this));
-                    string strRet = Marshal.PtrToStringAnsi(pStr);
-                    return strRet;
+                    return Marshal.PtrToStringAnsi(pStr);
                 }
             }
             set
@@ -206,8 +205,7 @@ namespace QuataTia.AVT
                 {
                     // Read the same way as DescriptionText, so a null pointer gives null.
                     IntPtr pStr = new IntPtr(NativeMethods.ReportGetNoteText(m_this));
-                    string strRet = Marshal.PtrToStringAnsi(pStr);
-                    return strRet;
+                    return Marshal.PtrToStringAnsi(pStr);
                 }
             }
             set
