@@ -252,7 +252,7 @@ namespace QuataTia.AVT
             }
             set
             {
-                CalciumScoringViewController_SetCalciumColor(m_pCSViewController, (value).R / 255.0f, (value).G / 255.0f, (value).B / 255.0f, (value).A / 255.0f);
+                CalciumScoringViewController_SetCalciumColor(m_pCSViewController, value.R / 255.0f, value.G / 255.0f, value.B / 255.0f, value.A / 255.0f);
             }
         }
 
