@@ -138,7 +138,7 @@ namespace QuataTia.AVT.ClinicalReview
             this.toolStripComboBoxPresets.Margin = new System.Windows.Forms.Padding(5, 0, 1, 0);
             this.toolStripComboBoxPresets.Name = "toolStripComboBoxPresets";
             this.toolStripComboBoxPresets.Size = new System.Drawing.Size(250, 52);
-            this.toolStripComboBoxPresets.SelectedIndexChanged += new System.EventHandler(this.toolStripComboBoxPresets_Click);
+            this.toolStripComboBoxPresets.SelectedIndexChanged += new System.EventHandler(this.toolStripComboBoxPresets_SelectedIndexChanged);
             //
             // tsButtonPresetEditor
             //
@@ -186,7 +186,7 @@ namespace QuataTia.AVT.ClinicalReview
             this.Controls.Add(this.toolStripContainer1);
             this.Name = "Single3DControl";
             this.Size = new System.Drawing.Size(792, 565);
-            this.Load += new System.EventHandler(this.Single3DForm_Load);
+            this.Load += new System.EventHandler(this.Single3DControl_Load);
             this.toolBarMain.ResumeLayout(false);
             this.toolBarMain.PerformLayout();
             this.toolStripContainer1.ContentPanel.ResumeLayout(false);

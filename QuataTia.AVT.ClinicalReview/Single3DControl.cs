@@ -87,7 +87,7 @@ namespace QuataTia.AVT.ClinicalReview
         /// </summary>
         private bool m_bLensEnabled = false;
         
-        private void Single3DForm_Load(object sender, EventArgs e)
+        private void Single3DControl_Load(object sender, EventArgs e)
         {
             // populate the views
             // get a reference to the 3d view control
@@ -146,7 +146,7 @@ namespace QuataTia.AVT.ClinicalReview
             if (activePresetIndex >= 0 && toolStripComboBoxPresets.Items.Count > 0 && activePresetIndex < toolStripComboBoxPresets.Items.Count)
             {
                 // Changing SelectedIndex raises SelectedIndexChanged, which is wired to
-                // toolStripComboBoxPresets_Click and passes the same index back to
+                // toolStripComboBoxPresets_SelectedIndexChanged and passes the same index back to
                 // SetCurrentPreset.
                 toolStripComboBoxPresets.SelectedIndex = activePresetIndex;
             }
@@ -386,7 +386,7 @@ namespace QuataTia.AVT.ClinicalReview
             }
         }
 
-        private void toolStripComboBoxPresets_Click(object sender, EventArgs e)
+        private void toolStripComboBoxPresets_SelectedIndexChanged(object sender, EventArgs e)
         {
             // Fed by SelectedIndexChanged. The combo box position is used directly as the preset
             // index, which works because both refill loops add names in index order.
