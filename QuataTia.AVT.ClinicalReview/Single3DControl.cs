@@ -157,7 +157,7 @@ namespace QuataTia.AVT.ClinicalReview
             // the mode buttons unchanged.
             if ( activePreset != null )
             {
-                // Only Color and Multi presets move the mode buttons, with Multi shown as MIP
+                // Only Color and MIP presets move the mode buttons, each checking its own
                 // mode; any other type leaves both buttons as they were.
                 switch ( activePreset.Type )
                 {
