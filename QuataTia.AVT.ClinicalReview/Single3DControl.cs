@@ -218,7 +218,7 @@ namespace QuataTia.AVT.ClinicalReview
             {
                 // there is a registry entry for the tool
                 String val = (String)reg_key.GetValue("PresetPath");
-                m_PresetViewController.SetPresetDirectory(val.ToString());
+                m_PresetViewController.SetPresetDirectory(val);
             }
             else
             {
