@@ -161,14 +161,14 @@ namespace QuataTia.AVT
             {
                 unsafe
                 {
-                    Module1.hz(m_pCoreController, value);
+                    Module1.SetCinematicFPS(m_pCoreController, value);
                 }
             }
             get
             {
                 unsafe
                 {
-                    return Module1.ia(m_pCoreController);
+                    return Module1.GetCinematicFPS(m_pCoreController);
                 }
             }
         }
@@ -179,14 +179,14 @@ namespace QuataTia.AVT
             {
                 unsafe
                 {
-                    Module1.ii(m_pCoreController, value);
+                    Module1.SetCinematicMode(m_pCoreController, value);
                 }
             }
             get
             {
                 unsafe
                 {
-                    return Module1.ij(m_pCoreController);
+                    return Module1.GetCinematicMode(m_pCoreController);
                 }
             }
         }
@@ -197,14 +197,14 @@ namespace QuataTia.AVT
             {
                 unsafe
                 {
-                    Module1.ib(m_pCoreController, (CinematicConstants.CinematicControl.CinematicSize)value);
+                    Module1.SetCinematicControlSize(m_pCoreController, (CinematicConstants.CinematicControl.CinematicSize)value);
                 }
             }
             get
             {
                 unsafe
                 {
-                    return (CinematicSize)Module1.ic(m_pCoreController);
+                    return (CinematicSize)Module1.GetCinematicControlSize(m_pCoreController);
                 }
             }
         }
@@ -222,14 +222,14 @@ namespace QuataTia.AVT
             {
                 unsafe
                 {
-                    Module1.jb(m_pCoreController, value);
+                    Module1.SetCinematicVisible(m_pCoreController, value);
                 }
             }
             get
             {
                 unsafe
                 {
-                    return Module1.hu(m_pCoreController);
+                    return Module1.GetCinematicVisible(m_pCoreController);
                 }
             }
         }
@@ -240,7 +240,7 @@ namespace QuataTia.AVT
             {
                 unsafe
                 {
-                    Module1.jc(m_pCoreController, value);
+                    Module1.SetSlabThicknessVisible(m_pCoreController, value);
                 }
 
             }
@@ -248,7 +248,7 @@ namespace QuataTia.AVT
             {
                 unsafe
                 {
-                    return Module1.hv(m_pCoreController);
+                    return Module1.GetSlabThicknessVisible(m_pCoreController);
                 }
             }
         }
@@ -257,7 +257,7 @@ namespace QuataTia.AVT
         {
             unsafe
             {
-                Module1.id(m_pCoreController, fXPos, fYPos, (CinematicConstants.CinematicControl.CinematicSnapTo)eSnapTo);
+                Module1.SetCinematicPosition(m_pCoreController, fXPos, fYPos, (CinematicConstants.CinematicControl.CinematicSnapTo)eSnapTo);
             }
         }
 
@@ -280,14 +280,14 @@ namespace QuataTia.AVT
             {
                 unsafe
                 {
-                    Module1.il(m_pCoreController, value);
+                    Module1.SetSlabThickness(m_pCoreController, value);
                 }
             }
             get
             {
                 unsafe
                 {
-                    return Module1.ik(m_pCoreController);
+                    return Module1.GetSlabThickness(m_pCoreController);
                 }
             }
         }
@@ -298,14 +298,14 @@ namespace QuataTia.AVT
             {
                 unsafe
                 {
-                    Module1.io(m_pCoreController, value);
+                    Module1.SetSlabDefaultThickness(m_pCoreController, value);
                 }
             }
             get
             {
                 unsafe
                 {
-                    return Module1.im(m_pCoreController);
+                    return Module1.GetSlabDefaultThickness(m_pCoreController);
                 }
             }
         }
@@ -316,14 +316,14 @@ namespace QuataTia.AVT
             {
                 unsafe
                 {
-                    Module1.iv(m_pCoreController, value);
+                    Module1.SetWindowWidth(m_pCoreController, value);
                 }
             }
             get
             {
                 unsafe
                 {
-                    return Module1.ix(m_pCoreController);
+                    return Module1.GetWindowWidth(m_pCoreController);
                 }
             }
         }
@@ -334,14 +334,14 @@ namespace QuataTia.AVT
             {
                 unsafe
                 {
-                    Module1.iw(m_pCoreController, value);
+                    Module1.SetWindowCenter(m_pCoreController, value);
                 }
             }
             get
             {
                 unsafe
                 {
-                    return Module1.iy(m_pCoreController);
+                    return Module1.GetWindowCenter(m_pCoreController);
                 }
             }
         }
@@ -364,14 +364,14 @@ namespace QuataTia.AVT
             {
                 unsafe
                 {
-                    Module1.ja(m_pCoreController, (RenderingConstants.SlabRenderMode.SlabRenderMode)value);
+                    Module1.SetRenderMode(m_pCoreController, (RenderingConstants.SlabRenderMode.SlabRenderMode)value);
                 }
             }
             get
             {
                 unsafe
                 {
-                    return (SlabRenderMode)Module1.iz(m_pCoreController);
+                    return (SlabRenderMode)Module1.GetRenderMode(m_pCoreController);
                 }
             }
         }
@@ -406,14 +406,14 @@ namespace QuataTia.AVT
             {
                 unsafe
                 {
-                    Module1.jd(m_pCoreController, value);
+                    Module1.SetFullQuality(m_pCoreController, value);
                 }
             }
             get
             {
                 unsafe
                 {
-                    return Module1.je(m_pCoreController);
+                    return Module1.GetFullQuality(m_pCoreController);
                 }
             }
         }
@@ -424,14 +424,14 @@ namespace QuataTia.AVT
             {
                 unsafe
                 {
-                    Module1.jf(m_pCoreController, value);
+                    Module1.SetInteractiveQuality(m_pCoreController, value);
                 }
             }
             get
             {
                 unsafe
                 {
-                    return Module1.jg(m_pCoreController);
+                    return Module1.GetInteractiveQuality(m_pCoreController);
                 }
             }
         }

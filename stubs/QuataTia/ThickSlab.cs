@@ -183,34 +183,34 @@ namespace QuataTia
         public static void SetSlabProgressCallback(ViewController* p, IntPtr fn) { TS(p).ProgressCb = fn; }
         public static void SetCinematicCallback(ViewController* p, IntPtr fn) { TS(p).CinematicCb = fn; }
 
-        public static void hz(ViewController* p, float f) { TS(p).SetFps(f); }                     // CinematicFPS
-        public static float ia(ViewController* p) { return TS(p).Fps; }
-        public static void ii(ViewController* p, bool b) { TS(p).Play(b); }                       // CinematicMode
-        public static bool ij(ViewController* p) { return TS(p).Playing; }
-        public static void ib(ViewController* p, CinematicSize s) { TS(p).Size = s; TS(p).RenderAll(); }   // CinematicControlSize
-        public static CinematicSize ic(ViewController* p) { return TS(p).Size; }
-        public static void jb(ViewController* p, bool b) { TS(p).CinematicVisible = b; TS(p).RenderAll(); } // CinematicVisible
-        public static bool hu(ViewController* p) { return TS(p).CinematicVisible; }
-        public static void jc(ViewController* p, bool b) { TS(p).ThicknessVisible = b; TS(p).RenderAll(); } // SlabThicknessVisible
-        public static bool hv(ViewController* p) { return TS(p).ThicknessVisible; }
-        public static void id(ViewController* p, float x, float y, CinematicSnapTo s)                 // SetCinematicPosition
+        public static void SetCinematicFPS(ViewController* p, float f) { TS(p).SetFps(f); }                     // CinematicFPS
+        public static float GetCinematicFPS(ViewController* p) { return TS(p).Fps; }
+        public static void SetCinematicMode(ViewController* p, bool b) { TS(p).Play(b); }                       // CinematicMode
+        public static bool GetCinematicMode(ViewController* p) { return TS(p).Playing; }
+        public static void SetCinematicControlSize(ViewController* p, CinematicSize s) { TS(p).Size = s; TS(p).RenderAll(); }   // CinematicControlSize
+        public static CinematicSize GetCinematicControlSize(ViewController* p) { return TS(p).Size; }
+        public static void SetCinematicVisible(ViewController* p, bool b) { TS(p).CinematicVisible = b; TS(p).RenderAll(); } // CinematicVisible
+        public static bool GetCinematicVisible(ViewController* p) { return TS(p).CinematicVisible; }
+        public static void SetSlabThicknessVisible(ViewController* p, bool b) { TS(p).ThicknessVisible = b; TS(p).RenderAll(); } // SlabThicknessVisible
+        public static bool GetSlabThicknessVisible(ViewController* p) { return TS(p).ThicknessVisible; }
+        public static void SetCinematicPosition(ViewController* p, float x, float y, CinematicSnapTo s)                 // SetCinematicPosition
         {
             TS(p).PosX = x; TS(p).PosY = y; TS(p).SnapTo = s; TS(p).RenderAll();
         }
-        public static void il(ViewController* p, float t) { TS(p).SetThickness(t); }              // SlabThickness
-        public static float ik(ViewController* p) { return TS(p).Thickness; }
-        public static void io(ViewController* p, float t) { TS(p).DefaultThickness = t; }         // SlabDefaultThickness
-        public static float im(ViewController* p) { return TS(p).DefaultThickness; }
-        public static void iv(ViewController* p, float f) { TS(p).SetWindow(f, TS(p).WC); }      // WindowWidth
-        public static float ix(ViewController* p) { return TS(p).WW; }
-        public static void iw(ViewController* p, float f) { TS(p).SetWindow(TS(p).WW, f); }      // WindowCenter
-        public static float iy(ViewController* p) { return TS(p).WC; }
-        public static void ja(ViewController* p, SlabRenderMode m) { TS(p).SetMode(m); }          // RenderMode
-        public static SlabRenderMode iz(ViewController* p) { return TS(p).Mode; }
-        public static void jd(ViewController* p, float f) { TS(p).FullQuality = f; }             // FullQuality
-        public static float je(ViewController* p) { return TS(p).FullQuality; }
-        public static void jf(ViewController* p, float f) { TS(p).InteractiveQuality = f; }      // InteractiveQuality
-        public static float jg(ViewController* p) { return TS(p).InteractiveQuality; }
+        public static void SetSlabThickness(ViewController* p, float t) { TS(p).SetThickness(t); }              // SlabThickness
+        public static float GetSlabThickness(ViewController* p) { return TS(p).Thickness; }
+        public static void SetSlabDefaultThickness(ViewController* p, float t) { TS(p).DefaultThickness = t; }         // SlabDefaultThickness
+        public static float GetSlabDefaultThickness(ViewController* p) { return TS(p).DefaultThickness; }
+        public static void SetWindowWidth(ViewController* p, float f) { TS(p).SetWindow(f, TS(p).WC); }      // WindowWidth
+        public static float GetWindowWidth(ViewController* p) { return TS(p).WW; }
+        public static void SetWindowCenter(ViewController* p, float f) { TS(p).SetWindow(TS(p).WW, f); }      // WindowCenter
+        public static float GetWindowCenter(ViewController* p) { return TS(p).WC; }
+        public static void SetRenderMode(ViewController* p, SlabRenderMode m) { TS(p).SetMode(m); }          // RenderMode
+        public static SlabRenderMode GetRenderMode(ViewController* p) { return TS(p).Mode; }
+        public static void SetFullQuality(ViewController* p, float f) { TS(p).FullQuality = f; }             // FullQuality
+        public static float GetFullQuality(ViewController* p) { return TS(p).FullQuality; }
+        public static void SetInteractiveQuality(ViewController* p, float f) { TS(p).InteractiveQuality = f; }      // InteractiveQuality
+        public static float GetInteractiveQuality(ViewController* p) { return TS(p).InteractiveQuality; }
 
         /// <summary>The slab series as one volume, a slab per slice; null when cancelled.</summary>
         public static ImageSeries3D* GetSlabSeries(ViewController* p, float fThickness, float fSpacing)
