@@ -7,7 +7,7 @@ namespace QuataTia.AVT
     public class BoolCallback
     {
         // Delegate declaration.
-        public delegate void Delegate([MarshalAs(UnmanagedType.U1)] bool value0);
+        public delegate void Delegate([MarshalAs(UnmanagedType.U1)] bool bState);
     }
     #endregion
 }

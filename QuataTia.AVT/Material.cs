@@ -78,12 +78,12 @@ namespace QuataTia.AVT
 
         public event MaterialChangedEventHandler MaterialChangedEvent;
 
-        protected void raise_MaterialChangedEvent(UInt32 value0)
+        protected void raise_MaterialChangedEvent(UInt32 nFlags)
         {
             MaterialChangedEventHandler Handler = MaterialChangedEvent;
             if (Handler != null)
             {
-                Handler(value0);
+                Handler(nFlags);
             }
         }
 

@@ -8,7 +8,7 @@ namespace QuataTia.AVT
     public partial class MaterialCallback
     {
         // Delegate declaration.
-        public unsafe delegate void Delegate(UInt32 value0, QuataTia.Material* pMaterial);
+        public unsafe delegate void Delegate(UInt32 nFlags, QuataTia.Material* pMaterial);
 
         // Handlers handed to the native side, kept alive as long as it may call them.
         private static readonly List<Delegate> s_Handlers = new List<Delegate>();

@@ -74,12 +74,12 @@ namespace QuataTia.AVT
 
         public event NodeChangedEventHandler NodeChangedEvent;
 
-        protected void raise_NodeChangedEvent(UInt32 value0)
+        protected void raise_NodeChangedEvent(UInt32 nFlags)
         {
             NodeChangedEventHandler Handler = NodeChangedEvent;
             if (Handler != null)
             {
-                Handler(value0);
+                Handler(nFlags);
             }
         }
 

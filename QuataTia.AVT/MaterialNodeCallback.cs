@@ -8,7 +8,7 @@ namespace QuataTia.AVT
     public partial class MaterialNodeCallback
     {
         // Delegate declaration.
-        public unsafe delegate void Delegate(UInt32 value0, QuataTia.MaterialNode* pNode);
+        public unsafe delegate void Delegate(UInt32 nFlags, QuataTia.MaterialNode* pNode);
 
         // Handlers handed to the native side, kept alive as long as it may call them.
         private static readonly List<Delegate> s_Handlers = new List<Delegate>();

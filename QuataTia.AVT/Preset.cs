@@ -114,12 +114,12 @@ namespace QuataTia.AVT
 
         public event PresetChangedEventHandler PresetChangedEvent;
 
-        protected void raise_PresetChangedEvent(UInt32 value0)
+        protected void raise_PresetChangedEvent(UInt32 nFlags)
         {
             PresetChangedEventHandler Handler = PresetChangedEvent;
             if (Handler != null)
             {
-                Handler(value0);
+                Handler(nFlags);
             }
         }
 

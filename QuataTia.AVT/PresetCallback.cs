@@ -8,7 +8,7 @@ namespace QuataTia.AVT
     public partial class PresetCallback
     {
         // Delegate declaration.
-        public unsafe delegate void Delegate(UInt32 value0, QuataTia.Preset* pPreset);
+        public unsafe delegate void Delegate(UInt32 nFlags, QuataTia.Preset* pPreset);
 
         // Handlers handed to the native side, kept alive as long as it may call them.
         private static readonly List<Delegate> s_Handlers = new List<Delegate>();

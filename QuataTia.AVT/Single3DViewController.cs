@@ -133,23 +133,23 @@ namespace QuataTia.AVT
         public delegate void ClipStateChangedHandler(bool bState);
         // clip state changed e.g. on / off
         public event ClipStateChangedHandler ClipStateChanged;
-        protected void raise_ClipStateChanged(bool value0)
+        protected void raise_ClipStateChanged(bool bState)
         {
             ClipStateChangedHandler Handler = ClipStateChanged;
             if (Handler != null)
             {
-                Handler(value0);
+                Handler(bState);
             }
         }
 
         public delegate void LensStateChangedHandler(bool bState);
         public event LensStateChangedHandler LensStateChanged;
-        protected void raise_LensStateChanged(bool value0)
+        protected void raise_LensStateChanged(bool bState)
         {
             LensStateChangedHandler Handler = LensStateChanged;
             if (Handler != null)
             {
-                Handler(value0);
+                Handler(bState);
             }
         }
 
