@@ -150,8 +150,6 @@ namespace QuataTia.AVT
                 if (pNode != null)
                 {
                     groupBoxNode.Enabled = true;
-                    decimal nPos = (decimal)pNode.Position;
-                    Color nColor = pNode.Color;
                     NodeInterpolatorType nIType = pNode.InterpolatorType;
                     comboBoxInterpType.SelectedIndex = (int)nIType;
                     pNode.NodeChangedEvent += new MaterialNode.NodeChangedEventHandler(OnMaterialNodeChanged);
@@ -180,11 +178,9 @@ namespace QuataTia.AVT
             else
             {
                 groupBoxNode.Enabled = true;
-                decimal nPos = (decimal)m_pNode.Position;
-                Color nColor = m_pNode.Color;
                 NodeInterpolatorType nIType = m_pNode.InterpolatorType;
                 comboBoxInterpType.SelectedIndex = (int)nIType;
-                decimal nStrength = (decimal)(int)m_pNode.InterpolatorStrength;
+                decimal nStrength = (int)m_pNode.InterpolatorStrength;
                 nudInterpStrength.Value = nStrength;
             }
         }
@@ -262,7 +258,6 @@ namespace QuataTia.AVT
         {
             if (m_pNode != null)
             {
-                NodeInterpolatorType nInt = m_pNode.InterpolatorType;
                 if (comboBoxInterpType.SelectedIndex != (int)m_pNode.InterpolatorType)
                 {
                     m_pNode.InterpolatorType = (NodeInterpolatorType)comboBoxInterpType.SelectedIndex;
@@ -276,11 +271,9 @@ namespace QuataTia.AVT
         {
             if (m_pNode != null)
             {
-                decimal fLeft = nudInterpStrength.Value;
-                if (m_pNode.InterpolatorStrength != (double)fLeft)
+                if (m_pNode.InterpolatorStrength != (double)nudInterpStrength.Value)
                 {
-                    decimal value = nudInterpStrength.Value;
-                    m_pNode.InterpolatorStrength = (double)value;
+                    m_pNode.InterpolatorStrength = (double)nudInterpStrength.Value;
                     RaiseRefreshHistogramEvent(); // FIRE EVENT
                 }
             }
