@@ -300,10 +300,9 @@ namespace QuataTia.AVT
 
         private void OnRefreshHistogram()
         {
-            ViewControl histogramViewCtrl = m_pHistogramViewCtrl;
-            if (histogramViewCtrl != null)
+            if (m_pHistogramViewCtrl != null)
             {
-                histogramViewCtrl.Render(true);
+                m_pHistogramViewCtrl.Render(true);
             }
         }
 
@@ -324,10 +323,9 @@ namespace QuataTia.AVT
 
         private void HideMaterialEditor()
         {
-            MaterialEditor materialEditor = m_pMaterialEditor;
-            if (materialEditor != null)
+            if (m_pMaterialEditor != null)
             {
-                materialEditor.Hide();
+                m_pMaterialEditor.Hide();
             }
         }
 
