@@ -75,16 +75,16 @@ internal unsafe partial class Module1
 	internal static uint fg;
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
-	public static extern std.NativeValue* jf(std.NativeValue* p0, sbyte* p1);
+	public static extern std.NativeValue* ConstructString(std.NativeValue* p0, sbyte* p1);
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
-	public static extern std.NativeValue* jf(std.NativeValue* p0, std.NativeValue* p1);
+	public static extern std.NativeValue* ConstructString(std.NativeValue* p0, std.NativeValue* p1);
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
-	public static extern void jg(std.NativeValue* p0);
+	public static extern void DestroyString(std.NativeValue* p0);
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
-	public static extern sbyte* jh(std.NativeValue* p0);
+	public static extern sbyte* StringCStr(std.NativeValue* p0);
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void* @new(uint p0);
@@ -197,10 +197,10 @@ internal unsafe partial class Module1
 	public static extern void kh(std.u* p0);
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
-	public static extern std.NativeValue* jf(std.NativeValue* p0);
+	public static extern std.NativeValue* ConstructString(std.NativeValue* p0);
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
-	public static extern std.NativeValue* ki(std.NativeValue* p0, sbyte* p1);
+	public static extern std.NativeValue* AssignString(std.NativeValue* p0, sbyte* p1);
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void kj(std.q* p0, int p1, [MarshalAs(UnmanagedType.U1)] bool p2);
@@ -469,7 +469,7 @@ internal unsafe partial class Module1
 
 	internal static sbyte* GetExceptionMessage(std.logic_error* exception)
 	{
-		return jh((std.NativeValue*)((nint)exception+0xcU));
+		return StringCStr((std.NativeValue*)((nint)exception+0xcU));
 	}
 
 	internal static void delete(void* pointer, void* place)
@@ -520,7 +520,7 @@ internal unsafe partial class Module1
 
 	internal static void DestroyRiskCategory(QuataTia.ReportRiskCategory* category)
 	{
-		jg((std.NativeValue*)((nint)category+8));
+		DestroyString((std.NativeValue*)((nint)category+8));
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -593,7 +593,7 @@ internal unsafe partial class Module1
 			{
 				do
 				{
-					jg((std.NativeValue*)((nint)current+8));
+					DestroyString((std.NativeValue*)((nint)current+8));
 					current = (QuataTia.ReportRiskCategory*)((nint)current+36);
 				}
 				while ((void*)current != (void*)(last));
@@ -672,7 +672,7 @@ internal unsafe partial class Module1
 			{
 				*(int*)_Ptr = *(int*)_Val;
 				*(int*)((nint)_Ptr+4) = *(int*)((nint)_Val+4);
-				jf((std.NativeValue*)((nint)_Ptr+8), (std.NativeValue*)((nint)_Val+8));
+				ConstructString((std.NativeValue*)((nint)_Ptr+8), (std.NativeValue*)((nint)_Val+8));
 				constructed = true;
 			}
 		}
@@ -687,7 +687,7 @@ internal unsafe partial class Module1
 
 	internal static void DestroyRiskCategoryAt(std.NativeTag* tag, QuataTia.ReportRiskCategory* _Ptr)
 	{
-		jg((std.NativeValue*)((nint)_Ptr+8));
+		DestroyString((std.NativeValue*)((nint)_Ptr+8));
 	}
 
 	internal static void MarshalNetToStdString(string s, std.NativeValue* os)
@@ -696,7 +696,7 @@ internal unsafe partial class Module1
 		IntPtr address;
 		IntPtr hglobal = Marshal.StringToHGlobalAnsi(s);
 		chars = (sbyte*)(uint)(hglobal.ToPointer());
-		ki(os, chars);
+		AssignString(os, chars);
 		address = new IntPtr((void*)(uint)(chars));
 		Marshal.FreeHGlobal(address);
 	}
