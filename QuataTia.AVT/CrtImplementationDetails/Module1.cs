@@ -411,25 +411,25 @@ internal unsafe partial class Module1
 	public static extern void* _encoded_null();
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
-	public static extern void gp(std.ReportInfoBuffer* p0, uint p1, int p2);
+	public static extern void DestroyReportInfoRange(std.ReportInfoBuffer* p0, uint p1, int p2);
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
-	public static extern void gr();
+	public static extern void ThrowReportInfoLengthError();
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
-	public static extern QuataTia.ReportInfoItem* gs(std.NativeRecord* p0, uint p1);
+	public static extern QuataTia.ReportInfoItem* Allocate(std.ReportInfoAllocator* p0, uint p1);
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
-	public static extern void gu();
+	public static extern void ThrowRiskCategoryLengthError();
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
-	public static extern QuataTia.ReportRiskCategory* gv(std.NativeTag* p0, uint p1);
+	public static extern QuataTia.ReportRiskCategory* Allocate(std.RiskCategoryAllocator* p0, uint p1);
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
-	public static extern void gz();
+	public static extern void ThrowIntLengthError();
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
-	public static extern int* ha(std.NativeSlot* p0, uint p1);
+	public static extern int* Allocate(std.IntAllocator* p0, uint p1);
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -481,7 +481,7 @@ internal unsafe partial class Module1
 		uint first = (uint)(*(int*)((nint)buffer+4));
 		if (first != 0U)
 		{
-			delete((void*)(uint)(first));
+			delete((void*)first);
 		}
 		*(int*)((nint)buffer+4) = 0;
 		*(int*)((nint)buffer+8) = 0;
@@ -493,7 +493,7 @@ internal unsafe partial class Module1
 		uint first = (uint)(*(int*)((nint)buffer+4));
 		if (first != 0U)
 		{
-			gp(buffer, first, *(int*)((nint)buffer+8));
+			DestroyReportInfoRange(buffer, first, *(int*)((nint)buffer+8));
 			delete((void*)(uint)(*(int*)((nint)buffer+4)));
 		}
 		*(int*)((nint)buffer+4) = 0;
@@ -511,7 +511,7 @@ internal unsafe partial class Module1
 		uint first = (uint)(*(int*)((nint)buffer+4));
 		if (first != 0U)
 		{
-			delete((void*)(uint)(first));
+			delete((void*)first);
 		}
 		*(int*)((nint)buffer+4) = 0;
 		*(int*)((nint)buffer+8) = 0;
@@ -535,9 +535,9 @@ internal unsafe partial class Module1
 		}
 		if (76695844U < _Capacity)
 		{
-			gr();
+			ThrowReportInfoLengthError();
 		}
-		QuataTia.ReportInfoItem* items = gs((std.NativeRecord*)buffer, _Capacity);
+		QuataTia.ReportInfoItem* items = Allocate((std.ReportInfoAllocator*)buffer, _Capacity);
 		*(int*)((nint)buffer+4) = (int)(uint)(items);
 		*(int*)((nint)buffer+8) = (int)(uint)(items);
 		*(int*)((nint)buffer+12) = (int)((int)_Capacity * 56 + (nint)items);
@@ -549,7 +549,7 @@ internal unsafe partial class Module1
 		uint first = (uint)(*(int*)((nint)buffer+4));
 		if (first != 0U)
 		{
-			gp(buffer, first, *(int*)((nint)buffer+8));
+			DestroyReportInfoRange(buffer, first, *(int*)((nint)buffer+8));
 			delete((void*)(uint)(*(int*)((nint)buffer+4)));
 		}
 		*(int*)((nint)buffer+4) = 0;
@@ -569,9 +569,9 @@ internal unsafe partial class Module1
 		}
 		if (119304647U < _Capacity)
 		{
-			gu();
+			ThrowRiskCategoryLengthError();
 		}
-		QuataTia.ReportRiskCategory* categories = gv((std.NativeTag*)buffer, _Capacity);
+		QuataTia.ReportRiskCategory* categories = Allocate((std.RiskCategoryAllocator*)buffer, _Capacity);
 		*(int*)((nint)buffer+4) = (int)(uint)(categories);
 		*(int*)((nint)buffer+8) = (int)(uint)(categories);
 		*(int*)((nint)buffer+12) = (int)((int)_Capacity * 36 + (nint)categories);
@@ -587,16 +587,16 @@ internal unsafe partial class Module1
 		if (begin != 0U)
 		{
 			last = (QuataTia.ReportRiskCategory*)(*(int*)((nint)buffer+8));
-			first = (QuataTia.ReportRiskCategory*)(uint)(begin);
+			first = (QuataTia.ReportRiskCategory*)begin;
 			current = first;
-			if ((void*)first != (void*)(last))
+			if (first != last)
 			{
 				do
 				{
 					DestroyString((std.NativeValue*)((nint)current+8));
 					current = (QuataTia.ReportRiskCategory*)((nint)current+36);
 				}
-				while ((void*)current != (void*)(last));
+				while (current != last);
 			}
 			delete((void*)(uint)(*(int*)((nint)buffer+4)));
 		}
@@ -610,7 +610,7 @@ internal unsafe partial class Module1
 		uint first = (uint)(*(int*)((nint)buffer+4));
 		if (first != 0U)
 		{
-			delete((void*)(uint)(first));
+			delete((void*)first);
 		}
 		*(int*)((nint)buffer+4) = 0;
 		*(int*)((nint)buffer+8) = 0;
@@ -629,9 +629,9 @@ internal unsafe partial class Module1
 		}
 		if (1073741823U < _Capacity)
 		{
-			gz();
+			ThrowIntLengthError();
 		}
-		int* values = ha((std.NativeSlot*)buffer, _Capacity);
+		int* values = Allocate((std.IntAllocator*)buffer, _Capacity);
 		*(int*)((nint)buffer+4) = (int)(uint)(values);
 		*(int*)((nint)buffer+8) = (int)(uint)(values);
 		*(int*)((nint)buffer+12) = (int)((int)_Capacity * 4 + (nint)values);
@@ -656,7 +656,7 @@ internal unsafe partial class Module1
 		return (int*)((int)(_Count << 2) + (nint)_Ptr);
 	}
 
-	internal static void ConstructRiskCategory(std.NativeTag* tag, QuataTia.ReportRiskCategory* _Ptr, QuataTia.ReportRiskCategory* _Val)
+	internal static void ConstructRiskCategory(std.RiskCategoryAllocator* allocator, QuataTia.ReportRiskCategory* _Ptr, QuataTia.ReportRiskCategory* _Val)
 	{
 		QuataTia.ReportRiskCategory* target;
 		void* place = (void*)(uint)(_Ptr);
@@ -685,7 +685,7 @@ internal unsafe partial class Module1
 		}
 	}
 
-	internal static void DestroyRiskCategoryAt(std.NativeTag* tag, QuataTia.ReportRiskCategory* _Ptr)
+	internal static void DestroyRiskCategoryAt(std.RiskCategoryAllocator* allocator, QuataTia.ReportRiskCategory* _Ptr)
 	{
 		DestroyString((std.NativeValue*)((nint)_Ptr+8));
 	}

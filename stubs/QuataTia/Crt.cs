@@ -3,13 +3,13 @@
 namespace std
 {
     public struct NativeValue { public int a, b, c, d, e, f, g; }
-    public struct NativeBuffer { public int a, first, last, end; }
-    public struct IntBuffer { public int a, first, last, end; }
-    public struct ReportInfoBuffer { public int a, first, last, end; }
-    public struct RiskCategoryBuffer { public int a, first, last, end; }
-    public struct NativeRecord { public int a; }
-    public struct NativeSlot { public int a; }
-    public struct NativeTag { public int a; }
+    public struct NativeBuffer { public int allocator, first, last, end; }
+    public struct IntBuffer { public int allocator, first, last, end; }
+    public struct ReportInfoBuffer { public int allocator, first, last, end; }
+    public struct RiskCategoryBuffer { public int allocator, first, last, end; }
+    public struct ReportInfoAllocator { public int a; }
+    public struct IntAllocator { public int a; }
+    public struct RiskCategoryAllocator { public int a; }
     public struct exception { public int vtable, what, doFree; }
     public struct logic_error { public exception e; public NativeValue message; }
     public struct ios_base { public int a; }
