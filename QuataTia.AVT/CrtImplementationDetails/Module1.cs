@@ -54,25 +54,25 @@ internal unsafe partial class Module1
 	internal static __enative_startup_state __native_startup_state;
 
 	[FixedAddressValueType]
-	internal static bool eu;
+	internal static bool perProcessInitialized;
 
 	[FixedAddressValueType]
-	internal static bool ew;
+	internal static bool nativeInitialized;
 
 	[FixedAddressValueType]
 	internal static bool fa;
 
 	[FixedAddressValueType]
-	internal static int ex;
+	internal static int appDomainCount;
 
 	[FixedAddressValueType]
-	internal static delegate*<void>* fh;
+	internal static delegate*<void>* __onexitbegin_m;
 
 	[FixedAddressValueType]
-	internal static delegate*<void>* fi;
+	internal static delegate*<void>* __onexitend_m;
 
 	[FixedAddressValueType]
-	internal static uint fg;
+	internal static uint __exit_list_size;
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern std.NativeValue* ConstructString(std.NativeValue* p0, sbyte* p1);
@@ -378,19 +378,19 @@ internal unsafe partial class Module1
 	public static extern void Sleep(uint p0);
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
-	public static extern void ml(string p0, Exception p1);
+	public static extern void ThrowModuleLoadException(string p0, Exception p1);
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
-	public static extern void ml(string p0);
+	public static extern void ThrowModuleLoadException(string p0);
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void mm();
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
-	public static extern void mn(Exception p0, Exception p1);
+	public static extern void ThrowNestedModuleLoadException(Exception p0, Exception p1);
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
-	public static extern void mo(EventHandler p0);
+	public static extern void RegisterUnloadHandler(EventHandler p0);
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void _cexit();
@@ -433,14 +433,14 @@ internal unsafe partial class Module1
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	[return: MarshalAs(UnmanagedType.U1)]
-	public static extern bool hk();
+	public static extern bool HasPerProcess();
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	[return: MarshalAs(UnmanagedType.U1)]
-	public static extern bool hl();
+	public static extern bool HasNative();
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
-	public static extern void hn();
+	public static extern void _InitializeDefaultAppDomain();
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void _app_exit_callback();
@@ -449,10 +449,10 @@ internal unsafe partial class Module1
 	public static extern void _exit_callback();
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
-	public static extern void ie();
+	public static extern void OnLastAppDomainUnload();
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
-	public static extern void ib(LanguageSupport* p0);
+	public static extern void InitializeModule(LanguageSupport* p0);
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern int _atexit_m_appdomain(delegate*<void> p0);
@@ -462,10 +462,10 @@ internal unsafe partial class Module1
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	[return: MarshalAs(UnmanagedType.U1)]
-	public static extern bool it();
+	public static extern bool IsAtexitInitialized();
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
-	public static extern void ir();
+	public static extern void InitializeAtexit();
 
 	internal static sbyte* GetExceptionMessage(std.logic_error* exception)
 	{
@@ -723,9 +723,9 @@ internal unsafe partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool ShouldRunExitHandlers()
+	internal static bool NeedsInitialization()
 	{
-		return hk() && !eu || hl() && !ew && __native_startup_state == __enative_startup_state.__uninitialized;
+		return HasPerProcess() && !perProcessInitialized || HasNative() && !nativeInitialized && __native_startup_state == __enative_startup_state.__uninitialized;
 	}
 
 	internal static void ResetUnloadHookCount()
@@ -763,17 +763,17 @@ internal unsafe partial class Module1
 		loadProgress = Progress.State.NotStarted;
 	}
 
-	internal static void OnAppDomainInitFailed(LanguageSupport* support)
+	internal static void InitializeDefaultAppDomain(LanguageSupport* support)
 	{
 		SetHandleMessage((NativeHandleCell*)support, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
-		hn();
+		_InitializeDefaultAppDomain();
 	}
 
 	[DebuggerStepThrough]
-	internal static void OnUnloadRegistrationFailed(LanguageSupport* support)
+	internal static void RegisterForUnloadEvents(LanguageSupport* support)
 	{
 		SetHandleMessage((NativeHandleCell*)support, "The C++ module failed to load during registration for the unload events.\n");
-		mo(new EventHandler(OnAppDomainUnload));
+		RegisterUnloadHandler(new EventHandler(OnAppDomainUnload));
 	}
 
 	internal static void RunAppExitCallback()
@@ -784,14 +784,14 @@ internal unsafe partial class Module1
 	internal static int OnProcessExit(void* cookie)
 	{
 		_exit_callback();
-		eu = false;
+		perProcessInitialized = false;
 		if (fa)
 		{
 			_cexit();
 			__native_startup_state = __enative_startup_state.__uninitialized;
 			fa = false;
 		}
-		ew = false;
+		nativeInitialized = false;
 		return 0;
 	}
 
@@ -801,11 +801,11 @@ internal unsafe partial class Module1
 		bool lastUnload;
 		if (unloadHookCount != 0 && Interlocked.Exchange(ref exitGuard, 1) == 0)
 		{
-			lastUnload = (Interlocked.Decrement(ref ex) == 0);
+			lastUnload = (Interlocked.Decrement(ref appDomainCount) == 0);
 			_app_exit_callback();
 			if (lastUnload)
 			{
-				ie();
+				OnLastAppDomainUnload();
 			}
 		}
 	}
@@ -817,20 +817,20 @@ internal unsafe partial class Module1
 		try
 		{
 			bool lastUnload;
-			lastUnload = (Interlocked.Decrement(ref ex) == 0);
+			lastUnload = (Interlocked.Decrement(ref appDomainCount) == 0);
 			RunAppExitCallback();
 			if (lastUnload)
 			{
-				ie();
+				OnLastAppDomainUnload();
 			}
 		}
 		catch (Exception exception)
 		{
-			mn(innerException, exception);
+			ThrowNestedModuleLoadException(innerException, exception);
 		}
 		catch
 		{
-			mn(innerException, null);
+			ThrowNestedModuleLoadException(innerException, null);
 		}
 	}
 
@@ -850,10 +850,10 @@ internal unsafe partial class Module1
 			}
 			finally
 			{
-				Interlocked.Increment(ref ex);
+				Interlocked.Increment(ref appDomainCount);
 				registered = true;
 			}
-			ib(support);
+			InitializeModule(support);
 		}
 		catch (Exception exception)
 		{
@@ -861,7 +861,7 @@ internal unsafe partial class Module1
 			{
 				HandleUnloadFailure(support, exception);
 			}
-			ml(GetHandleMessage((NativeHandleCell*)support), exception);
+			ThrowModuleLoadException(GetHandleMessage((NativeHandleCell*)support), exception);
 		}
 		catch
 		{
@@ -869,7 +869,7 @@ internal unsafe partial class Module1
 			{
 				HandleUnloadFailure(support, null);
 			}
-			ml(GetHandleMessage((NativeHandleCell*)support), (Exception)null);
+			ThrowModuleLoadException(GetHandleMessage((NativeHandleCell*)support), null);
 		}
 	}
 
@@ -933,11 +933,11 @@ internal unsafe partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool EnsureAtexitInitialized()
 	{
-		if (!it())
+		if (!IsAtexitInitialized())
 		{
-			ir();
+			InitializeAtexit();
 		}
-		return it();
+		return IsAtexitInitialized();
 	}
 
 	[DebuggerStepThrough]
@@ -951,9 +951,9 @@ internal unsafe partial class Module1
 		{
 			IntPtr table;
 			table = Marshal.AllocHGlobal(128);
-			fh = (delegate*<void>*)_encode_pointer(table.ToPointer());
-			fi = fh;
-			fg = 32;
+			__onexitbegin_m = (delegate*<void>*)_encode_pointer(table.ToPointer());
+			__onexitend_m = __onexitbegin_m;
+			__exit_list_size = 32;
 			result = 1;
 		}
 		return result;
