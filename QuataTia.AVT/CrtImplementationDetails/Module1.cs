@@ -943,11 +943,9 @@ internal unsafe partial class Module1
 	[DebuggerStepThrough]
 	internal static int _initatexit_m()
 	{
-		bool expected;
 		int result;
-		expected = true;
 		result = 0;
-		if (EnsureAtexitInitialized() == expected)
+		if (EnsureAtexitInitialized())
 		{
 			IntPtr table;
 			table = Marshal.AllocHGlobal(128);
@@ -962,9 +960,7 @@ internal unsafe partial class Module1
 	[DebuggerStepThrough]
 	internal static int _initatexit_app_domain()
 	{
-		bool expected;
-		expected = true;
-		if (EnsureAtexitInitialized() == expected)
+		if (EnsureAtexitInitialized())
 		{
 			IntPtr table;
 			table = Marshal.AllocHGlobal(128);
