@@ -238,14 +238,14 @@ public abstract partial class ViewController : IDisposable
   ///  Method raising the event attached to PointMeasureChangedEventHandler.
   /// </summary>
      unsafe protected void raise_PointMeasureChangedEvent ( 
-         AnnotationStyle * value0, 
-         float value1, 
-         float value2, 
-         float value3 ) 
+         AnnotationStyle * pStyle, 
+         float fX, 
+         float fY, 
+         float fValue ) 
     {
         PointMeasureChangedEventHandler copy = m_PointMeasureChangedEvent;
         if (copy != null)  
-            copy ( value0, value1, value2, value3 ) ;
+            copy ( pStyle, fX, fY, fValue ) ;
 
     }
 
@@ -281,13 +281,13 @@ public abstract partial class ViewController : IDisposable
   ///  Method raising the event attached to LineMeasureChangedEventHandler.
   /// </summary>
        unsafe protected void raise_LineMeasureChangedEvent ( 
-          AnnotationStyle * value0, 
-          float value1, 
-          MeasurementConstants.UnitOfMeasure.UnitOfMeasure value2 ) 
+          AnnotationStyle * pStyle, 
+          float fLength, 
+          MeasurementConstants.UnitOfMeasure.UnitOfMeasure eUnit ) 
     {
         LineMeasureChangedEventHandler copy = m_LineMeasureChangedEvent;
         if (copy != null)  
-            copy ( value0, value1, value2) ;
+            copy ( pStyle, fLength, eUnit) ;
 
     }
 
@@ -326,15 +326,15 @@ public abstract partial class ViewController : IDisposable
   ///  Method raising the event attached to ROIMeasureChangedEventHandler.
   /// </summary>
        unsafe protected void raise_ROIChangedEvent (
-           AnnotationStyle * value0, 
-           float value1, 
-           float value2, 
-           float value3, 
-           MeasurementConstants.UnitOfMeasure.UnitOfMeasure value4 ) 
+           AnnotationStyle * pStyle, 
+           float fMean, 
+           float fStdDev, 
+           float fArea, 
+           MeasurementConstants.UnitOfMeasure.UnitOfMeasure eUnit ) 
     {
         ROIMeasureChangedEventHandler copy = m_ROIChangedEvent;
         if (copy != null)  
-            copy ( value0, value1, value2, value3, value4) ;
+            copy ( pStyle, fMean, fStdDev, fArea, eUnit) ;
 
     }
 
@@ -368,11 +368,11 @@ public abstract partial class ViewController : IDisposable
   ///   Method raising the event attached to FreeHandChangedEventHandler.
   /// </summary>
        unsafe protected void raise_FreeHandChangedEvent ( 
-          AnnotationStyle * value0 ) 
+          AnnotationStyle * pStyle ) 
     {
         FreeHandChangedEventHandler copy = m_FreeHandChangedEvent;
         if (copy != null)  
-            copy ( value0 );
+            copy ( pStyle );
 
     }
 
@@ -407,12 +407,12 @@ public abstract partial class ViewController : IDisposable
  /// Method raising the event attached to TextChangedEventHandler.
  /// </summary>
     unsafe protected void raise_TextChangedEvent (
-        AnnotationStyle * value0,
-        NativeString* value1 )
+        AnnotationStyle * pStyle,
+        NativeString* strNewStr )
     {
         TextChangedEventHandler copy = m_TextChangedEvent;
         if (copy != null)  
-            copy ( value0, value1 );
+            copy ( pStyle, strNewStr );
 
     }
 
