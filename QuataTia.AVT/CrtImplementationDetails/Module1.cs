@@ -75,16 +75,16 @@ internal unsafe partial class Module1
 	internal static uint __exit_list_size;
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
-	public static extern std.NativeValue* ConstructString(std.NativeValue* p0, sbyte* p1);
+	public static extern std.basic_string* ConstructString(std.basic_string* p0, sbyte* p1);
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
-	public static extern std.NativeValue* ConstructString(std.NativeValue* p0, std.NativeValue* p1);
+	public static extern std.basic_string* ConstructString(std.basic_string* p0, std.basic_string* p1);
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
-	public static extern void DestroyString(std.NativeValue* p0);
+	public static extern void DestroyString(std.basic_string* p0);
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
-	public static extern sbyte* StringCStr(std.NativeValue* p0);
+	public static extern sbyte* StringCStr(std.basic_string* p0);
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void* @new(uint p0);
@@ -197,10 +197,10 @@ internal unsafe partial class Module1
 	public static extern void kh(std.u* p0);
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
-	public static extern std.NativeValue* ConstructString(std.NativeValue* p0);
+	public static extern std.basic_string* ConstructString(std.basic_string* p0);
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
-	public static extern std.NativeValue* AssignString(std.NativeValue* p0, sbyte* p1);
+	public static extern std.basic_string* AssignString(std.basic_string* p0, sbyte* p1);
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void kj(std.q* p0, int p1, [MarshalAs(UnmanagedType.U1)] bool p2);
@@ -218,7 +218,7 @@ internal unsafe partial class Module1
 	public static extern std.u* kn(std.u* p0, int p1, int p2);
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
-	public static extern std.NativeValue* ko(std.u* p0, std.NativeValue* p1);
+	public static extern std.basic_string* ko(std.u* p0, std.basic_string* p1);
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern int kp(std.p* p0, sbyte p1);
@@ -251,7 +251,7 @@ internal unsafe partial class Module1
 	public static extern QuataTia.ReportImageCapture* kz(QuataTia.ReportManager* p0, int p1);
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
-	public static extern void la(QuataTia.ReportManager* p0, int p1, std.NativeValue* p2);
+	public static extern void la(QuataTia.ReportManager* p0, int p1, std.basic_string* p2);
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void lb(QuataTia.ReportManager* p0);
@@ -263,7 +263,7 @@ internal unsafe partial class Module1
 	public static extern QuataTia.ReportImageCapture* ld(QuataTia.ReportManager* p0, int p1);
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
-	public static extern void le(QuataTia.ReportManager* p0, int p1, std.NativeValue* p2);
+	public static extern void le(QuataTia.ReportManager* p0, int p1, std.basic_string* p2);
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void lf(QuataTia.ReportManager* p0);
@@ -317,7 +317,7 @@ internal unsafe partial class Module1
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	[return: MarshalAs(UnmanagedType.U1)]
-	public static extern bool lu(QuataTia.ReportManager* p0, std.NativeValue* p1, std.IntBuffer* p2, std.IntBuffer* p3);
+	public static extern bool lu(QuataTia.ReportManager* p0, std.basic_string* p1, std.IntBuffer* p2, std.IntBuffer* p3);
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void lv(QuataTia.ReportManager* p0);
@@ -327,13 +327,13 @@ internal unsafe partial class Module1
 	public static extern bool lw();
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
-	public static extern std.r* lx(std.r* p0, std.NativeValue* p1);
+	public static extern std.r* lx(std.r* p0, std.basic_string* p1);
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
-	public static extern std.NativeValue* ly(QuataTia.Vessel* p0, std.NativeValue* p1);
+	public static extern std.basic_string* ly(QuataTia.Vessel* p0, std.basic_string* p1);
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
-	public static extern void lz(QuataTia.Vessel* p0, std.NativeValue* p1);
+	public static extern void lz(QuataTia.Vessel* p0, std.basic_string* p1);
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void ma(QuataTia.Vessel* p0, float* p1, float* p2, float* p3, float* p4);
@@ -348,10 +348,10 @@ internal unsafe partial class Module1
 	public static extern float md(QuataTia.Vessel* p0);
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
-	public static extern QuataTia.Vessel* me(QuataTia.VesselManager* p0, std.NativeValue* p1);
+	public static extern QuataTia.Vessel* me(QuataTia.VesselManager* p0, std.basic_string* p1);
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
-	public static extern void mf(QuataTia.VesselManager* p0, uint p1, std.NativeValue* p2);
+	public static extern void mf(QuataTia.VesselManager* p0, uint p1, std.basic_string* p2);
 
 	[DllImport("QuataTia.Engine", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern uint mg(QuataTia.VesselManager* p0);
@@ -469,7 +469,7 @@ internal unsafe partial class Module1
 
 	internal static sbyte* GetExceptionMessage(std.logic_error* exception)
 	{
-		return StringCStr((std.NativeValue*)((nint)exception+0xcU));
+		return StringCStr((std.basic_string*)((nint)exception+0xcU));
 	}
 
 	internal static void delete(void* pointer, void* place)
@@ -520,7 +520,7 @@ internal unsafe partial class Module1
 
 	internal static void DestroyRiskCategory(QuataTia.ReportRiskCategory* category)
 	{
-		DestroyString((std.NativeValue*)((nint)category+8));
+		DestroyString((std.basic_string*)((nint)category+8));
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -593,7 +593,7 @@ internal unsafe partial class Module1
 			{
 				do
 				{
-					DestroyString((std.NativeValue*)((nint)current+8));
+					DestroyString((std.basic_string*)((nint)current+8));
 					current = (QuataTia.ReportRiskCategory*)((nint)current+36);
 				}
 				while (current != last);
@@ -672,7 +672,7 @@ internal unsafe partial class Module1
 			{
 				*(int*)_Ptr = *(int*)_Val;
 				*(int*)((nint)_Ptr+4) = *(int*)((nint)_Val+4);
-				ConstructString((std.NativeValue*)((nint)_Ptr+8), (std.NativeValue*)((nint)_Val+8));
+				ConstructString((std.basic_string*)((nint)_Ptr+8), (std.basic_string*)((nint)_Val+8));
 				constructed = true;
 			}
 		}
@@ -687,10 +687,10 @@ internal unsafe partial class Module1
 
 	internal static void DestroyRiskCategoryAt(std.RiskCategoryAllocator* allocator, QuataTia.ReportRiskCategory* _Ptr)
 	{
-		DestroyString((std.NativeValue*)((nint)_Ptr+8));
+		DestroyString((std.basic_string*)((nint)_Ptr+8));
 	}
 
-	internal static void MarshalNetToStdString(string s, std.NativeValue* os)
+	internal static void MarshalNetToStdString(string s, std.basic_string* os)
 	{
 		sbyte* chars;
 		IntPtr address;

@@ -2,7 +2,7 @@
 // (QuataTia.AVT/CrtImplementationDetails/Module1.cs) declares; nothing calls them at run time.
 namespace std
 {
-    public struct NativeValue { public int a, b, c, d, e, f, g; }
+    public struct basic_string { public int a, b, c, d, e, f, g; }
     public struct NativeBuffer { public int allocator, first, last, end; }
     public struct IntBuffer { public int allocator, first, last, end; }
     public struct ReportInfoBuffer { public int allocator, first, last, end; }
@@ -11,7 +11,7 @@ namespace std
     public struct IntAllocator { public int a; }
     public struct RiskCategoryAllocator { public int a; }
     public struct exception { public int vtable, what, doFree; }
-    public struct logic_error { public exception e; public NativeValue message; }
+    public struct logic_error { public exception e; public basic_string message; }
     public struct ios_base { public int a; }
     public struct p { public int a; }
     public struct q { public int a; }
