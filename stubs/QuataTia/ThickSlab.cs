@@ -183,33 +183,33 @@ namespace QuataTia
         public static void SetSlabProgressCallback(ViewController* p, IntPtr fn) { TS(p).ProgressCb = fn; }
         public static void SetCinematicCallback(ViewController* p, IntPtr fn) { TS(p).CinematicCb = fn; }
 
-        public static void SetCinematicFPS(ViewController* p, float f) { TS(p).SetFps(f); }                     // CinematicFPS
+        public static void SetCinematicFPS(ViewController* p, float f) { TS(p).SetFps(f); }
         public static float GetCinematicFPS(ViewController* p) { return TS(p).Fps; }
-        public static void SetCinematicMode(ViewController* p, bool b) { TS(p).Play(b); }                       // CinematicMode
+        public static void SetCinematicMode(ViewController* p, bool b) { TS(p).Play(b); }
         public static bool GetCinematicMode(ViewController* p) { return TS(p).Playing; }
-        public static void SetCinematicControlSize(ViewController* p, CinematicSize s) { TS(p).Size = s; TS(p).RenderAll(); }   // CinematicControlSize
+        public static void SetCinematicControlSize(ViewController* p, CinematicSize s) { TS(p).Size = s; TS(p).RenderAll(); }
         public static CinematicSize GetCinematicControlSize(ViewController* p) { return TS(p).Size; }
-        public static void SetCinematicVisible(ViewController* p, bool b) { TS(p).CinematicVisible = b; TS(p).RenderAll(); } // CinematicVisible
+        public static void SetCinematicVisible(ViewController* p, bool b) { TS(p).CinematicVisible = b; TS(p).RenderAll(); }
         public static bool GetCinematicVisible(ViewController* p) { return TS(p).CinematicVisible; }
-        public static void SetSlabThicknessVisible(ViewController* p, bool b) { TS(p).ThicknessVisible = b; TS(p).RenderAll(); } // SlabThicknessVisible
+        public static void SetSlabThicknessVisible(ViewController* p, bool b) { TS(p).ThicknessVisible = b; TS(p).RenderAll(); }
         public static bool GetSlabThicknessVisible(ViewController* p) { return TS(p).ThicknessVisible; }
-        public static void SetCinematicPosition(ViewController* p, float x, float y, CinematicSnapTo s)                 // SetCinematicPosition
+        public static void SetCinematicPosition(ViewController* p, float x, float y, CinematicSnapTo s)
         {
             TS(p).PosX = x; TS(p).PosY = y; TS(p).SnapTo = s; TS(p).RenderAll();
         }
-        public static void SetSlabThickness(ViewController* p, float t) { TS(p).SetThickness(t); }              // SlabThickness
+        public static void SetSlabThickness(ViewController* p, float t) { TS(p).SetThickness(t); }
         public static float GetSlabThickness(ViewController* p) { return TS(p).Thickness; }
-        public static void SetSlabDefaultThickness(ViewController* p, float t) { TS(p).DefaultThickness = t; }         // SlabDefaultThickness
+        public static void SetSlabDefaultThickness(ViewController* p, float t) { TS(p).DefaultThickness = t; }
         public static float GetSlabDefaultThickness(ViewController* p) { return TS(p).DefaultThickness; }
-        public static void SetWindowWidth(ViewController* p, float f) { TS(p).SetWindow(f, TS(p).WC); }      // WindowWidth
+        public static void SetWindowWidth(ViewController* p, float f) { TS(p).SetWindow(f, TS(p).WC); }
         public static float GetWindowWidth(ViewController* p) { return TS(p).WW; }
-        public static void SetWindowCenter(ViewController* p, float f) { TS(p).SetWindow(TS(p).WW, f); }      // WindowCenter
+        public static void SetWindowCenter(ViewController* p, float f) { TS(p).SetWindow(TS(p).WW, f); }
         public static float GetWindowCenter(ViewController* p) { return TS(p).WC; }
-        public static void SetRenderMode(ViewController* p, SlabRenderMode m) { TS(p).SetMode(m); }          // RenderMode
+        public static void SetRenderMode(ViewController* p, SlabRenderMode m) { TS(p).SetMode(m); }
         public static SlabRenderMode GetRenderMode(ViewController* p) { return TS(p).Mode; }
-        public static void SetFullQuality(ViewController* p, float f) { TS(p).FullQuality = f; }             // FullQuality
+        public static void SetFullQuality(ViewController* p, float f) { TS(p).FullQuality = f; }
         public static float GetFullQuality(ViewController* p) { return TS(p).FullQuality; }
-        public static void SetInteractiveQuality(ViewController* p, float f) { TS(p).InteractiveQuality = f; }      // InteractiveQuality
+        public static void SetInteractiveQuality(ViewController* p, float f) { TS(p).InteractiveQuality = f; }
         public static float GetInteractiveQuality(ViewController* p) { return TS(p).InteractiveQuality; }
 
         /// <summary>The slab series as one volume, a slab per slice; null when cancelled.</summary>
